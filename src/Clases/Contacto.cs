@@ -1,0 +1,61 @@
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+
+namespace dorvira.Clases
+{
+    /// <summary>
+    /// Client for the contact e-mail service; a new HttpClient is created on every send.
+    /// </summary>
+    class Contacto
+    {
+        /// <summary>
+        /// Returns a RestEmail whose msn stays null when the request throws HttpRequestException;
+        /// other exceptions, such as a body that is not the expected JSON, reach the caller.
+        /// </summary>
+        public async Task<RestEmail>EnviarCorreo3G(correo oCorreo)
+        {
+            var oRestEmail = new RestEmail();
+            var Respuesta = new RespuestaCorreo();
+            HttpClient client = new HttpClient();
+
+            string url = "https://intranet.example/WS/AppMobile/wsContV1.php";
+
+            var post = JsonConvert.SerializeObject(oCorreo);
+
+            HttpResponseMessage response = null;
+            string respEnviar = "";
+            try
+            {
+                HttpContent httpContent = new StringContent(post, Encoding.UTF8, "application/json");
+
+                response = client.PostAsync(url, httpContent).Result;
+
+                var respEnviar2 = await response.Content.ReadAsStringAsync();
+                respEnviar = respEnviar2;
+
+                Respuesta = JsonConvert.DeserializeObject<RespuestaCorreo>(respEnviar);
+                // A null RestEmail in the reply throws NullReferenceException here, which the
+                // catch below does not handle.
+                oRestEmail.msn = Respuesta.RestEmail.msn;
+            }
+            catch (HttpRequestException e)
+            {
+            }
+
+            return oRestEmail;
+        }
+    }
+
+    public class RespuestaCorreo
+    {
+        public RestEmail RestEmail { get; set; }
+    }
+
+    public class RestEmail
+    {
+        public string msn { get; set; }
+    }
+}

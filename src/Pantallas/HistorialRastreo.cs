@@ -1,0 +1,51 @@
+#pragma warning disable CS1591
+#pragma warning disable 0612
+#pragma warning disable 0618
+using System;
+using Rg.Plugins.Popup.Extensions;
+
+namespace dorvira.Pantallas
+{
+
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+	public partial class HistorialRastreo : global::Rg.Plugins.Popup.Pages.PopupPage
+	{
+		
+		public HistorialRastreo (string NumTalon, dorvira.Clases.Estados olstUltsEstados)
+		{
+			try {
+			this.InitializeComponent ();
+			} catch (global::System.Exception ) {
+			}
+			// The item template binds estado, sucursal and fecha on each entry of item.
+			lblUltmosEmbarques.ItemsSource = olstUltsEstados.item;
+			lblnomTalon.Text = NumTalon; 
+			btnSalir.Clicked += btnSalir_Clicked;
+			
+		}
+/// <summary>
+///     Cierra ventana modal y regresa a la ventana anterior.
+/// </summary>
+
+		private void btnSalir_Clicked(object sender, EventArgs e)
+		{
+			// The back button reuses the background-tap path, so both close the popup the same
+			// way.
+			OnBackgroundClicked();
+		}
+
+		/// <summary>
+		/// Returning false keeps the plugin from closing the popup itself, so the explicit pop
+		/// below runs only once.
+		/// </summary>
+		protected override bool OnBackgroundClicked()
+		{
+
+			Navigation.PopPopupAsync();
+			return false;
+		}
+	}
+}
+#pragma warning restore CS1591
+#pragma warning restore 0612
+#pragma warning restore 0618
