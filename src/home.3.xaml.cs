@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ZXing.Net.Mobile.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -9,7 +10,6 @@ using dorvira.Clases;
 
 namespace dorvira
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class home : TabbedPage
     {
         /// <summary>
@@ -163,6 +163,19 @@ namespace dorvira
             {
                 throw e;
             }
+        }
+        /// <summary>
+        /// A shipment number is 11 letters or digits; it is returned in upper case, and any other
+        /// text gives "error".
+        /// </summary>
+        private string ValidaTalon(string talon)
+        {
+            talon = talon.Trim().ToUpper();
+            if (talon.Length != 11 || !talon.All(char.IsLetterOrDigit))
+            {
+                return "error";
+            }
+            return talon;
         }
         /// <summary>
         /// Starts re-invoicing for a shipment number and amount. The first failing check shows an

@@ -24,7 +24,6 @@ using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Interfaces;
 
-using dorvira.Views;
 using Plugin.Connectivity;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;

@@ -3,6 +3,7 @@ using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
@@ -37,6 +38,12 @@ namespace dorvira
 		bool PermisoApplication = true;
 		List<CustomPin> pines = new List<CustomPin>();
 		Clases.PreGuia oPreGuias = new Clases.PreGuia();
+		Clases.Talon oTalon;
+		bool cbxConRecoleccion = false;
+		bool cbxConEntregaDomicilio = false;
+		bool cbxConRetencionIVA = false;
+		ExisteFacturaComplemento oValFactComp;
+		Factura oFactura;
 		public home()
 		{
 			InitializeComponent();

@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 
@@ -21,7 +22,7 @@ namespace dorvira.Clases
             var Respuesta = new RespuestaCorreo();
             HttpClient client = new HttpClient();
 
-            string url = "https://intranet.example/WS/AppMobile/wsContV1.php";
+            string url = App.UrlServicios + "/WS/AppMobile/wsContV1.php";
 
             var post = JsonConvert.SerializeObject(oCorreo);
 
@@ -57,5 +58,24 @@ namespace dorvira.Clases
     public class RestEmail
     {
         public string msn { get; set; }
+    }
+
+    /// <summary>
+    /// Contact message sent to the service; the field names are the JSON keys the service reads.
+    /// </summary>
+    public class correo
+    {
+        public string action { get; set; }
+        public string asunto { get; set; }
+        public string nombre { get; set; }
+        public string email { get; set; }
+        public string telefono { get; set; }
+        public string poblacion { get; set; }
+        public string mensaje { get; set; }
+
+        public bool ValidarformatoCorreo(string sCorreo)
+        {
+            return Regex.IsMatch(sCorreo ?? "", @"^[^@\s]+@[^@\s]+\.[A-Za-z]{2,}$");
+        }
     }
 }

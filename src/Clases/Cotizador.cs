@@ -64,7 +64,7 @@ namespace dorvira.Clases
 
             HttpClient client = new HttpClient();
 
-            string url = "https://intranet.example/WS/AppMobile/wsCobV1.php";
+            string url = App.UrlServicios + "/WS/AppMobile/wsCobV1.php";
 
             var post = JsonConvert.SerializeObject(oCotizador);
 
@@ -184,7 +184,7 @@ namespace dorvira.Clases
             var oCotizadorItems = new CotizadorWs();
             HttpClient client = new HttpClient();
 
-            url = "https://intranet.example/WS/AppMobile/wsCotV1.php";
+            url = App.UrlServicios + "/WS/AppMobile/wsCotV1.php";
 
             var post = JsonConvert.SerializeObject(oCotizador);
 
@@ -225,7 +225,7 @@ namespace dorvira.Clases
             HttpClient client = new HttpClient();
             ValidadorCupon oVal = new ValidadorCupon();
             
-            string url = "https://intranet.example/WS/AppMobile/wsCuponV1.php?action=cupon&",urlRestFull;
+            string url = App.UrlServicios + "/WS/AppMobile/wsCuponV1.php?action=cupon&",urlRestFull;
             urlRestFull = url + "codprom=" + Cupon + "&Origen=" + Origen + "&Destino=" + Destino;
 
             try
@@ -247,27 +247,27 @@ namespace dorvira.Clases
 
         /// <summary>
         /// Builds one package as bracketed query parameters, with %5B and %5D being [ and ]; for
-        /// NumItem 2 and weight 5 it gives "&amp;P%5B2%5D=5". A zero or negative value leaves its
+        /// Carton 2 and weight 5 it gives "&amp;P%5B2%5D=5". A zero or negative value leaves its
         /// parameter empty. decimal.ToString uses the current culture, so a comma decimal separator
         /// can appear.
         /// </summary>
-        public string ArmarCadenaCotizadorItem(decimal NoBultos, decimal Peso, decimal Largo, decimal Ancho, decimal Alto, decimal TotalMetros, decimal TotalPeso, int NumItem)
+        public string ArmarCadenaCotizadorItem(decimal NoBultos, decimal Peso, decimal Largo, decimal Ancho, decimal Alto, decimal TotalMetros, decimal TotalPeso, int Carton)
         {
             string sCadenaBultos = "";
 
-            sCadenaBultos = sCadenaBultos + "&C%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&C%5B" + Carton.ToString() + "%5D=";
             if (NoBultos > 0) { sCadenaBultos = sCadenaBultos + NoBultos.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&P%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&P%5B" + Carton.ToString() + "%5D=";
             if (Peso > 0) { sCadenaBultos = sCadenaBultos + Peso.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&L%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&L%5B" + Carton.ToString() + "%5D=";
             if (Largo > 0) { sCadenaBultos = sCadenaBultos + Largo.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&A%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&A%5B" + Carton.ToString() + "%5D=";
             if (Ancho > 0) { sCadenaBultos = sCadenaBultos + Ancho.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&T%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&T%5B" + Carton.ToString() + "%5D=";
             if (Alto > 0) { sCadenaBultos = sCadenaBultos + Alto.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&Mta%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&Mta%5B" + Carton.ToString() + "%5D=";
             if (TotalMetros > 0) { sCadenaBultos = sCadenaBultos + TotalMetros.ToString(); }
-            sCadenaBultos = sCadenaBultos + "&Pta%5B" + NumItem.ToString() + "%5D=";
+            sCadenaBultos = sCadenaBultos + "&Pta%5B" + Carton.ToString() + "%5D=";
             if (TotalPeso > 0) { sCadenaBultos = sCadenaBultos + TotalPeso.ToString(); }
             return sCadenaBultos;
         }
@@ -287,7 +287,7 @@ namespace dorvira.Clases
             try
             {
                 HttpClient httpClient = new HttpClient();
-                httpClient.BaseAddress = new Uri("https://intranet.example");
+                httpClient.BaseAddress = new Uri(App.UrlServicios);
 
                 if (SolicitaCP_Origen)
                 {

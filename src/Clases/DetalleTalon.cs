@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Java.Text;
 using Newtonsoft.Json;
 
 namespace dorvira.Clases
@@ -69,7 +68,7 @@ namespace dorvira.Clases
                 // Turns off the Expect: 100-continue header so the request goes out in a single
                 // round trip.
                 httpClient.DefaultRequestHeaders.ExpectContinue = false;
-                httpClient.BaseAddress = new Uri("https://intranet.example");
+                httpClient.BaseAddress = new Uri(App.UrlServicios);
 
                 var response = await httpClient.GetStringAsync("/WS/AppMobile/wsTraV2.php" + "?rastreo=" + NumTalon);
                 string respEnviar = response;

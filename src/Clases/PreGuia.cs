@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -70,7 +71,7 @@ namespace dorvira.Clases
             HttpClient client = new HttpClient();
             var oValRec = new ValidaRecoleccion();
 
-            string url = "https://intranet.example/WS/AppMobile/wsConfGuiaV1.php?action=BanderaRecoleccion";
+            string url = App.UrlServicios + "/WS/AppMobile/wsConfGuiaV1.php?action=BanderaRecoleccion";
             try
             {
                 HttpResponseMessage response = client.GetAsync(url).Result;
@@ -105,7 +106,7 @@ namespace dorvira.Clases
             var oResult = new Result();
             ValidaRFC oValidaRfc = new ValidaRFC();
 
-            string url = "https://intranet.example/WS/AppMobile/wsRefTalV1.php?action=ValidaRFC&rfc=" + rfc;
+            string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=ValidaRFC&rfc=" + rfc;
             try
             {
                 HttpResponseMessage response = client.GetAsync(url).Result;
@@ -146,7 +147,7 @@ namespace dorvira.Clases
             HttpClient client = new HttpClient();
             var oValidaFechasR = new ValidaFechasRecoleccion();
 
-            string url = "https://intranet.example/WS/AppMobile/wsConfGuiaV1.php?action=FechaRecoleccion&origen=" + origen;
+            string url = App.UrlServicios + "/WS/AppMobile/wsConfGuiaV1.php?action=FechaRecoleccion&origen=" + origen;
             try
             {
                 HttpResponseMessage response = client.GetAsync(url).Result;
@@ -213,5 +214,45 @@ namespace dorvira.Clases
         public string Origen { get; set; }
         public string Destino { get; set; }
         public string EstatusCaptura { get; set; }
+    }
+
+    class PreGuiaRemitente
+    {
+        public string EstatusCaptura { get; set; }
+        public string Nombre { get; set; }
+        public string Calle { get; set; }
+        public string No_Exterior { get; set; }
+        public string No_Interior { get; set; }
+        public string CodigoPostal { get; set; }
+        public string Colonia { get; set; }
+        public string CiudadPoblacion { get; set; }
+        public string Estado { get; set; }
+        public string Pais { get; set; }
+        public string Telefono { get; set; }
+        public string Email { get; set; }
+    }
+
+    class PreGuiaDestinatario : PreGuiaRemitente
+    {
+    }
+
+    class PreGuiaDescripcionPaq
+    {
+        public string EstatusCaptura { get; set; }
+        public int CantidadItems { get; set; }
+        public List<PreGuiaConceptos> lstConceptos { get; set; }
+        public string Descripcion1 { get; set; }
+        public string Descripcion2 { get; set; }
+        public string Descripcion3 { get; set; }
+        public string Descripcion4 { get; set; }
+    }
+
+    class PreGuiaConceptos
+    {
+        public decimal Cantidad { get; set; }
+        public decimal Peso { get; set; }
+        public decimal Largo { get; set; }
+        public decimal Ancho { get; set; }
+        public decimal Alto { get; set; }
     }
 }

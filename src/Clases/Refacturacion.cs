@@ -43,7 +43,7 @@ namespace dorvira.Clases
 
             // The amount is formatted with the current culture, so a comma decimal separator
             // changes the query value.
-            string url = "https://intranet.example/WS/AppMobile/wsRefTalV1.php?action=Datos&talon=" + Uri.EscapeDataString(NumTalon ?? "") + "&importe=" + Uri.EscapeDataString(ImporteTalon.ToString());
+            string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=Datos&talon=" + Uri.EscapeDataString(NumTalon ?? "") + "&importe=" + Uri.EscapeDataString(ImporteTalon.ToString());
 
             try
             {
@@ -104,7 +104,7 @@ namespace dorvira.Clases
 
             ExisteFacturaComplemento oExisFactComp = new ExisteFacturaComplemento();
 
-            string url = "https://intranet.example/WS/AppMobile/wsDownFacV1.php?action=Download&v=" + Uri.EscapeDataString(talonFolio ?? "");
+            string url = App.UrlServicios + "/WS/AppMobile/wsDownFacV1.php?action=Download&v=" + Uri.EscapeDataString(talonFolio ?? "");
 
 
             try
@@ -189,7 +189,7 @@ namespace dorvira.Clases
 
             ValidaFactura oValFact = new ValidaFactura();
 
-            string url = "https://intranet.example/WS/AppMobile/wsDownFacV1.php?action=Validar&t=" + Uri.EscapeDataString(NumTalon ?? "") + "&f=" + Uri.EscapeDataString(Folio ?? "");
+            string url = App.UrlServicios + "/WS/AppMobile/wsDownFacV1.php?action=Validar&t=" + Uri.EscapeDataString(NumTalon ?? "") + "&f=" + Uri.EscapeDataString(Folio ?? "");
 
             try
             {
@@ -222,7 +222,7 @@ namespace dorvira.Clases
 
             ValidaRefacturacion oValReFact = new ValidaRefacturacion();
 
-            string url = "https://intranet.example/WS/AppMobile/wsRefTalV1.php?action=Guardar&" + cadenaDatos;
+            string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=Guardar&" + cadenaDatos;
 
             try
             {

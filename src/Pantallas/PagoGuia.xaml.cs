@@ -1,5 +1,4 @@
 using dorvira.Clases;
-using dorvira.Resources;
 using Newtonsoft.Json;
 using System;
 using System.IO;

@@ -1,5 +1,4 @@
 using dorvira.Clases;
-using dorvira.Conexion;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -12,6 +12,86 @@ namespace dorvira.Pantallas
 {
     public partial class Refacturacion : ContentPage
     {
+        bool esTruncado = false;
+        string razon, rfc, cuentaBanc, stipoSustitucion, smetodoPago, susoCfdi, stipoPago, iva;
+        string folio, talon, TTalon, IdCliente, FDocumentacion, IvaRCli, ImporteE, IvaOld;
+        TipoSustitucion[] tipoSustitucion;
+        MetodoPago[] metodoPago;
+        UsoCfdi[] usoCfdi;
+        TipoPago[] tipoPago;
+        RetieneIva[] retieneIva;
+        List<TipoSustitucion> lstTipoSustitucion;
+        List<MetodoPago> lstMetodoPago;
+        List<UsoCfdi> lstUsoCfdi;
+        List<TipoPago> lstTipoPago;
+        List<RetieneIva> lstRetieneIva;
+        Clases.Refacturacion oDetalleFact = new Clases.Refacturacion();
+        ExisteFacturaComplemento oValFactComp;
+        string TalonFact;
+        string urlCartaPorte = "", urlPdfFact = "", urlXmlFact = "", urlPdfComp = "", urlXmlComp = "";
+
+        /// <summary>
+        /// Shows the invoice of the shipment with its concepts and the catalogs of the form; when
+        /// the service found no invoice for that amount, shows its message instead of the form.
+        /// </summary>
+        public Refacturacion(string NumTalon, double Importe, Factura oFactura, bool bExisteFactura, string sMensajeError)
+        {
+            InitializeComponent();
+            TalonFact = NumTalon;
+            LoginRefacturacion(false);
+            lsvConceptos.ItemTemplate = CrearPlantillaConceptos();
+
+            if (bExisteFactura)
+            {
+                lblOrigenRem.Text = oFactura.remitenteFact.origen;
+                lblNombreRem.Text = oFactura.remitenteFact.nombre;
+                lblRfcRem.Text = oFactura.remitenteFact.rfc;
+                lblCalleNumRem.Text = oFactura.remitenteFact.direccion + " " + oFactura.remitenteFact.no_exterior;
+                lblColoniaRem.Text = oFactura.remitenteFact.colonia;
+                lblEstadoPaisRem.Text = oFactura.remitenteFact.estado + ", " + oFactura.remitenteFact.pais;
+                lblCPTelRem.Text = "C.P. " + oFactura.remitenteFact.cp + " Tel. " + oFactura.remitenteFact.telefono;
+
+                lblOrigenDes.Text = oFactura.destinatarioFact.origen;
+                lblNombreDes.Text = oFactura.destinatarioFact.nombre;
+                lblRfcDes.Text = oFactura.destinatarioFact.rfc;
+                lblCalleNumDes.Text = oFactura.destinatarioFact.direccion + " " + oFactura.destinatarioFact.no_exterior;
+                lblColoniaDes.Text = oFactura.destinatarioFact.colonia;
+                lblEstadoPaisDes.Text = oFactura.destinatarioFact.estado + ", " + oFactura.destinatarioFact.pais;
+                lblCPTelDes.Text = "C.P. " + oFactura.destinatarioFact.cp + " Tel. " + oFactura.destinatarioFact.telefono;
+
+                lsvConceptos.ItemsSource = oFactura.talonFact.servicio;
+                lblSubtotal.Text = "Subtotal: " + oFactura.talonFact.subtotal;
+                lblIva.Text = "IVA: " + oFactura.talonFact.iva;
+                lblRetIva.Text = "IVA retenido: " + oFactura.talonFact.ivaRCliente;
+                lblTotal.Text = "Total: " + oFactura.talonFact.total;
+
+                Formulario form = oFactura.formulario;
+                loadPickers(form);
+                EntryRazonSocial.Text = form.razonSocial;
+                EntryRFC.Text = form.rfc;
+                EntryCtaBancaria.Text = form.cuentaBanco;
+                folio = form.folio;
+                talon = form.talon;
+                TTalon = form.TTalon;
+                IdCliente = form.IdCliente;
+                FDocumentacion = form.FDocumentacion;
+                IvaRCli = form.IvaRCli;
+                ImporteE = form.ImportE;
+                IvaOld = form.IvaOld;
+            }
+            else
+            {
+                rbDatosRefact.IsVisible = false;
+                panelDatosRefact.IsVisible = false;
+                panelDetalleFact.IsVisible = false;
+                btnRefacturar.IsVisible = false;
+                rbError.IsVisible = true;
+                rbError.IsChecked = true;
+                lblMensajeError.Text = sMensajeError;
+                panelMensajeError.IsVisible = true;
+                panelCallCenter.IsVisible = true;
+            }
+        }
         /// <summary>
         /// Shows the editable billing fields and hides the original sender, recipient and amount
         /// details.

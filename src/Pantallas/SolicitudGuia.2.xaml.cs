@@ -1,18 +1,11 @@
 using Xamarin.Forms;
-using Android.Content;
 using Xamarin.Essentials;
 using Android.OS;
-using Android.App;
-using Android.Media;
 
 using Rg.Plugins.Popup.Pages;
-using dorvira.BL;
-using dorvira.Entidades;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using dorvira.Clases;
-using dorvira.Pantallas.RecolectarPaquetes;
-using static dorvira.Clases.Post;
 
 namespace dorvira.Pantallas
 {

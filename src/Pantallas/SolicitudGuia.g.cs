@@ -4,6 +4,17 @@ namespace dorvira.Pantallas
 {
 	public partial class SolicitudGuia : ContentPage
 	{
+		private Label lblTipoGuia, lbl_ConRecoleccion, lbl_TipoEntrega, lbl_SucOrigen, lbl_SucDestino;
+		private Label lbl_SubTotal, lbl_IVA, lbl_Total, lblTerminos;
+		private StackLayout stlPricipal;
+		private ListView lsvValores;
+		private Image CheckTerminos;
+		private Span link;
+		private Button btnRegistrarGuia;
+		private ContentView bgLayer;
+		private Frame frameLayer;
+		private ActivityIndicator overloadGuia;
+
 		private void InitializeComponent()
 		{
 			Color captionColor = Color.FromRgb(11, 33, 97);
@@ -114,7 +125,7 @@ namespace dorvira.Pantallas
 				Margin = new Thickness(10, 0, 0, 0),
 				BackgroundColor = Color.FromRgb(242, 244, 244)
 			};
-			lsvValores.ItemTemplate = new DataTemplate(new ValoresTemplate { root = this }.LoadDataTemplate);
+			lsvValores.ItemTemplate = CrearPlantillaMenu();
 			stlPricipal.Children.Add(lsvValores);
 			valuesStack.Children.Add(stlPricipal);
 			valuesRow.Children.Add(valuesStack);

@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using dorvira.Clases;
 using Newtonsoft.Json;
-using XLabs;
 using Plugin.Geolocator;
 
 namespace dorvira.Pantallas

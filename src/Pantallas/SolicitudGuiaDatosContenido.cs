@@ -12,8 +12,6 @@ using ZXing.Mobile;
 using Plugin.Connectivity;
 using dorvira.Servicios;
 using dorvira.Modelo;
-using static dorvira.Constantes.Enums;
-using static dorvira.Constantes.ConstantesColores;
 using FFImageLoading.Forms;
 using FFImageLoading;
 using Xamarin.Forms.Maps;
@@ -22,11 +20,9 @@ using Newtonsoft.Json;
 using Rg.Plugins.Popup;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Extensions;
-using XamForms.Controls.Calendar;
 using dorvira.Clases;
 using Plugin.InputKit.Shared.Controls;
 using ZXing.Net.Mobile.Forms;
-using ZXing.Net.Mobile.Android;
 
 
 namespace dorvira.Pantallas
@@ -40,6 +36,21 @@ namespace dorvira.Pantallas
 			/// written back only by the save button.
 			/// </summary>
 			InformacionSolicitudGuia lastModel;
+
+		StackLayout stlTableroItems;
+		Grid GridTitle, GridItems;
+		Entry item1_01, item1_02, item1_03, item1_04, item1_05, item2_01, item2_02, item2_03, item2_04, item2_05;
+		Entry item3_01, item3_02, item3_03, item3_04, item3_05, item4_01, item4_02, item4_03, item4_04, item4_05;
+		Entry EntryPaq1, EntryPaq2, EntryPaq3, EntryPaq4;
+		Button btnRegresar, btnGuardar;
+
+		/// <summary>
+		/// Opened from the guide request with its package description; the packages themselves come
+		/// from the quote through AdministradorCatalogos.
+		/// </summary>
+		public SolicitudGuiaDatosContenido (object objDescripcionPaq) : this ()
+		{
+		}
 
 		/// <summary>
 		/// Builds the page in code, attaches the handlers, then loads the stored package contents

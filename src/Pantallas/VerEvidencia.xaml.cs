@@ -3,16 +3,12 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using dorvira.Picker;
-using dorvira.SoapService;
 using dorvira.Clases;
 
-using dorvira.Class;
 
 using Rg.Plugins.Popup.Extensions;
 using dorvira.Pantallas;
 using Xamarin.Forms.OpenWhatsApp;
-using dorvira.Utils.ServiceDroid;
 
 namespace dorvira.Pantallas
 {

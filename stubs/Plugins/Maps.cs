@@ -1,0 +1,54 @@
+// Stand-in for Xamarin.Forms.Maps (not served here): a map that keeps its pins and the region it
+// was moved to; drawing it is the phone's part. A pin can be tapped by the host.
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace Xamarin.Forms.Maps
+{
+    public struct Position
+    {
+        public Position(double latitude, double longitude) { Latitude = latitude; Longitude = longitude; }
+        public double Latitude { get; }
+        public double Longitude { get; }
+    }
+
+    public struct Distance
+    {
+        public double Kilometers { get; private set; }
+        public static Distance FromKilometers(double kilometers) => new Distance { Kilometers = kilometers };
+    }
+
+    public class MapSpan
+    {
+        public Position Center { get; private set; }
+        public Distance Radius { get; private set; }
+        public static MapSpan FromCenterAndRadius(Position center, Distance radius) => new MapSpan { Center = center, Radius = radius };
+    }
+
+    public enum PinType { Generic, Place, SavedPin, SearchResult }
+
+    public class PinClickedEventArgs : EventArgs { }
+
+    public class Pin
+    {
+        public PinType Type { get; set; }
+        public Position Position { get; set; }
+        public string Label { get; set; }
+        public string Address { get; set; }
+        public event EventHandler<PinClickedEventArgs> MarkerClicked;
+
+        /// <summary>A tap on the pin's marker.</summary>
+        public void SendMarkerClick() => MarkerClicked?.Invoke(this, new PinClickedEventArgs());
+    }
+
+    public class Map : View
+    {
+        public Map() { }
+        public Map(MapSpan region) { VisibleRegion = region; }
+        public bool IsShowingUser { get; set; }
+        public IList<Pin> Pins { get; } = new List<Pin>();
+        public MapSpan VisibleRegion { get; private set; }
+        public void MoveToRegion(MapSpan region) { VisibleRegion = region; }
+    }
+}
