@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Starts the app: builds, runs the services replacement on 127.0.0.1:5080 and the phone stand-in
+# reading commands from standard input (see README). The services stop when the phone does.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build dorvira.slnx -v q -nologo >&2
+dotnet stubs/Servicios/bin/Debug/net10.0/Servicios.dll --urls http://127.0.0.1:5080 >/dev/null 2>&1 &
+servicios=$!
+trap 'kill $servicios' EXIT
+until (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null; do sleep 0.2; done
+DORVIRA_WS=http://127.0.0.1:5080 dotnet stubs/Host/bin/Debug/net10.0/Host.dll
