@@ -17,6 +17,7 @@ namespace Host
 {
     public sealed class Phone
     {
+        static Phone current;
         readonly Queue<string> answers = new Queue<string>();
         Page shown;
 
@@ -27,7 +28,9 @@ namespace Host
         {
             Platform.Init();
             if (!string.IsNullOrEmpty(servicesUrl)) dorvira.App.UrlServicios = servicesUrl.TrimEnd('/');
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, "Xamarin.SendAlert", (page, args) => Alert(args));
+            if (current == null)
+                MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Phone), "Xamarin.SendAlert", (page, args) => current.Alert(args));
+            current = this;
             App = new dorvira.App();
             Application.Current = App;
             Settle();
@@ -143,8 +146,7 @@ namespace Host
         /// <summary>Names registered inside a template's row (x:Name within a DataTemplate).</summary>
         static Dictionary<string, object> RowNames(Cell cell)
         {
-            var view = (cell as ViewCell)?.View;
-            var scope = view == null ? null : NameScope.GetNameScope(view);
+            var scope = NameScope.GetNameScope(cell) ?? ((cell as ViewCell)?.View is View view ? NameScope.GetNameScope(view) : null);
             var field = scope?.GetType().GetField("_names", BindingFlags.Instance | BindingFlags.NonPublic);
             return field?.GetValue(scope) is Dictionary<string, object> names ? names : new Dictionary<string, object>();
         }
@@ -245,8 +247,8 @@ namespace Host
             if (parts.Length > 1 && int.TryParse(parts[^1], out var row))
             {
                 var name = string.Join(" ", parts.Take(parts.Length - 1));
-                var list = Names(Top).Values.OfType<ListView>().FirstOrDefault(l => Names(Top)[name] == l)
-                    ?? Names(Top).Values.OfType<ListView>().First(l => Rows(l).Count > row && RowNames(Rows(l)[row]).ContainsKey(name));
+                var list = Names(Top).TryGetValue(name, out var named0) && named0 is ListView l0 ? l0
+                    : Names(Top).Values.OfType<ListView>().First(l => Rows(l).Count > row && RowNames(Rows(l)[row]).ContainsKey(name));
                 var cell = Rows(list)[row];
                 target = RowNames(cell).TryGetValue(name, out var named) ? named
                     : Descendants(cell).FirstOrDefault(e => e is Button || (e is View v && v.GestureRecognizers.Count > 0));
