@@ -74,7 +74,7 @@ namespace dorvira.Pantallas
             // characters widens the match again; matching is a case-insensitive substring test.
             string svar = busca.Text.ToLower();
             // oDetalle stays null until a load succeeds, so typing before that would throw here.
-            Lista.ItemsSource = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(svar));
+            Lista.ItemsSource = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(svar)).ToList();
             svar = "";
         }
 

@@ -50,6 +50,12 @@ namespace dorvira.Pantallas
 		/// </summary>
 		public SolicitudGuiaDatosContenido (object objDescripcionPaq) : this ()
 		{
+			// Only the packages of the quote (those with a content, even empty) are described.
+			EntryPaq1.IsEnabled = lastModel.contenidoPaq1 != null;
+			EntryPaq2.IsEnabled = lastModel.contenidoPaq2 != null;
+			EntryPaq3.IsEnabled = lastModel.contenidoPaq3 != null;
+			EntryPaq4.IsEnabled = lastModel.contenidoPaq4 != null;
+			stlTableroItems.IsVisible = true;
 		}
 
 		/// <summary>
@@ -321,7 +327,7 @@ namespace dorvira.Pantallas
 			{
 
 				// Not awaited: the handler returns before the pop animation finishes.
-				Navigation.PopAsync();
+				Navigation.PopModalAsync();
 
 
 			};
@@ -425,10 +431,10 @@ namespace dorvira.Pantallas
 			// Header and item grids share AgregarColumnas so their columns line up.
 			AgregarColumnas (GridTitle);
 			GridTitle.Children.Add (CrearTitulo ("# Bultos", titleColor), 0, 0);
-			GridTitle.Children.Add (CrearTitulo ("Peso", titleColor), 1, 0);
-			GridTitle.Children.Add (CrearTitulo ("Largo", titleColor), 2, 0);
-			GridTitle.Children.Add (CrearTitulo ("Ancho", titleColor), 3, 0);
-			GridTitle.Children.Add (CrearTitulo ("Alto", titleColor), 4, 0);
+			GridTitle.Children.Add (CrearTitulo ("Largo", titleColor), 1, 0);
+			GridTitle.Children.Add (CrearTitulo ("Ancho", titleColor), 2, 0);
+			GridTitle.Children.Add (CrearTitulo ("Alto", titleColor), 3, 0);
+			GridTitle.Children.Add (CrearTitulo ("Peso", titleColor), 4, 0);
 			titleHolder.Children.Add (GridTitle);
 			stlTableroItems.Children.Add (titleHolder);
 
@@ -445,25 +451,25 @@ namespace dorvira.Pantallas
 			// Each row N (item N_01..N_05) belongs to package N. Column 0 is the piece count, and
 			// columns 1 to 4 show the model's size and weight values.
 			item1_01 = CrearCelda ("Pza");
-			item1_02 = CrearCelda ("kg");
+			item1_02 = CrearCelda ("mts");
 			item1_03 = CrearCelda ("mts");
 			item1_04 = CrearCelda ("mts");
-			item1_05 = CrearCelda ("mts");
+			item1_05 = CrearCelda ("kg");
 			item2_01 = CrearCelda ("Pza");
-			item2_02 = CrearCelda ("kg");
+			item2_02 = CrearCelda ("mts");
 			item2_03 = CrearCelda ("mts");
 			item2_04 = CrearCelda ("mts");
-			item2_05 = CrearCelda ("mts");
+			item2_05 = CrearCelda ("kg");
 			item3_01 = CrearCelda ("Pza");
-			item3_02 = CrearCelda ("kg");
+			item3_02 = CrearCelda ("mts");
 			item3_03 = CrearCelda ("mts");
 			item3_04 = CrearCelda ("mts");
-			item3_05 = CrearCelda ("mts");
+			item3_05 = CrearCelda ("kg");
 			item4_01 = CrearCelda ("Pza");
-			item4_02 = CrearCelda ("kg");
+			item4_02 = CrearCelda ("mts");
 			item4_03 = CrearCelda ("mts");
 			item4_04 = CrearCelda ("mts");
-			item4_05 = CrearCelda ("mts");
+			item4_05 = CrearCelda ("kg");
 
 			GridItems.Children.Add (item1_01, 0, 0);
 			GridItems.Children.Add (item1_02, 1, 0);

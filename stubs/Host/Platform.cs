@@ -78,9 +78,11 @@ namespace Host
         public static TimeSpan Clock { get; private set; }
         static bool started;
 
-        /// <summary>Makes the calling thread the UI thread and installs the platform services.</summary>
+        /// <summary>Makes the calling thread the UI thread and installs the platform services; an app
+        /// started again in the same process starts with no timers.</summary>
         public static void Init()
         {
+            timers.Clear();
             if (started) return;
             started = true;
             Ui = new UiContext();

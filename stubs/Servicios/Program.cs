@@ -26,13 +26,13 @@ bool RfcValido(string rfc) => Regex.IsMatch(rfc ?? "", @"^[A-ZÑ&]{3,4}\d{6}[A-Z
 decimal Num(JsonNode n) => n == null ? 0 : decimal.Parse(n.ToString(), ci);
 async Task<JsonNode> Cuerpo(HttpRequest r) => JsonNode.Parse(await new StreamReader(r.Body).ReadToEndAsync());
 
-// Coupon in force for the route: exists, not expired, and the origin is one it applies to.
+// Coupon in force for the route: exists, not expired, and the origin (when known) is one it applies to.
 JsonNode Cupon(string codigo, string origen)
 {
     var cupon = Lista("cupones").FirstOrDefault(c => (string)c["codigo"] == codigo?.Trim().ToUpperInvariant());
     if (cupon == null || DateTime.Parse((string)cupon["vigencia"], ci) < DateTime.Today) return null;
     var origenes = cupon["origenes"].AsArray();
-    return origenes.Count == 0 || origenes.Any(o => (string)o == origen) ? cupon : null;
+    return string.IsNullOrEmpty(origen) || origenes.Count == 0 || origenes.Any(o => (string)o == origen) ? cupon : null;
 }
 
 var ws = app.MapGroup("/WS/AppMobile");
