@@ -83,10 +83,10 @@ namespace dorvira.Pantallas
             {
                 rbDatosRefact.IsVisible = false;
                 panelDatosRefact.IsVisible = false;
-                panelDetalleFact.IsVisible = false;
                 btnRefacturar.IsVisible = false;
                 rbError.IsVisible = true;
                 rbError.IsChecked = true;
+                rbError_Clicked(rbError, EventArgs.Empty);
                 lblMensajeError.Text = sMensajeError;
                 panelMensajeError.IsVisible = true;
                 panelCallCenter.IsVisible = true;

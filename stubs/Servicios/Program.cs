@@ -297,7 +297,7 @@ ws.MapGet("/wsDownFacV1.php", (HttpRequest r) =>
         var e = Embarque(f == null ? v : (string)f["talon"]);
         var noHay = $"No se encontró información del talón/folio {v}";
         JsonObject Doc(JsonNode existe, string tipo) => existe == null
-            ? new JsonObject { ["Error"] = true, ["ErrorMsn"] = f == null && e != null ? $"El talón {v} no tiene {tipo}" : noHay }
+            ? new JsonObject { ["Error"] = true, ["talon"] = (string)e?["talon"], ["ErrorMsn"] = f == null && e != null ? $"El talón {v} no tiene {tipo}" : noHay }
             : new JsonObject
             {
                 ["Error"] = false, ["talon"] = (string)f["talon"], ["folio"] = (string)f["folio"], ["importe"] = Num(f["total"]).ToString("0.00", ci),
