@@ -360,6 +360,7 @@ namespace dorvira
 
                         };
                         pines.Add(pin);
+                        pin.MarkerClicked += async (s, e) => await PopupNavigation.Instance.PushAsync(new InfoSucursal(pin));
                         customMap.Pins.Add(pin);
                         model.Add(pin);
                         PinsArr[i] = pin;
@@ -507,6 +508,7 @@ namespace dorvira
                             phones = oSucursales.oSucCercana.Respuesta[i].arrayTelefonos
                         };
                         pines.Add(pin);
+                        pin.MarkerClicked += async (s, e) => await PopupNavigation.Instance.PushAsync(new InfoSucursal(pin));
                         customMap.Pins.Add(pin);
                         model.Add(pin);
                         PinsArr[i] = pin;
