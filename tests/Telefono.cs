@@ -59,7 +59,23 @@ namespace Tests
         /// Starts the app (a first start when nuevo: no database yet, as after installing), types the
         /// commands and returns what the phone showed and printed.
         /// </summary>
-        public static string Sesion(bool nuevo, params string[] comandos)
+        public static string Sesion(bool nuevo, params string[] comandos) => EnHilo(escritor =>
+        {
+            SQLite.SQLiteAsyncConnection.ResetPool();
+            if (nuevo) File.Delete(Path.Combine(carpeta, "Documents", "MySQLite.db3"));
+            Reiniciar();
+            Actual = new Phone(Url);
+            foreach (var comando in comandos)
+            {
+                escritor.WriteLine("> " + comando);
+                Actual.Execute(comando);
+            }
+        });
+
+        /// <summary>Runs an action on the UI thread of the current session and lets the UI settle.</summary>
+        public static string EnUi(Action<Phone> accion) => EnHilo(escritor => { accion(Actual); Actual.Execute("wait 0"); });
+
+        static string EnHilo(Action<StringWriter> accion)
         {
             string salida = null;
             Exception error = null;
@@ -69,18 +85,7 @@ namespace Tests
                 var escritor = new StringWriter();
                 var consola = Console.Out;
                 Console.SetOut(escritor);
-                try
-                {
-                    SQLite.SQLiteAsyncConnection.ResetPool();
-                    if (nuevo) File.Delete(Path.Combine(carpeta, "Documents", "MySQLite.db3"));
-                    Reiniciar();
-                    Actual = new Phone(Url);
-                    foreach (var comando in comandos)
-                    {
-                        escritor.WriteLine("> " + comando);
-                        Actual.Execute(comando);
-                    }
-                }
+                try { accion(escritor); }
                 catch (Exception e) { error = e; }
                 finally
                 {
@@ -91,23 +96,6 @@ namespace Tests
             });
             hecho.Wait();
             if (error != null) throw new Exception("session failed", error);
-            return salida;
-        }
-
-        /// <summary>Runs an action on the UI thread of the current session and lets the UI settle.</summary>
-        public static string EnUi(Action<Phone> accion)
-        {
-            string salida = null;
-            using var hecho = new ManualResetEventSlim();
-            trabajo.Add(() =>
-            {
-                var escritor = new StringWriter();
-                var consola = Console.Out;
-                Console.SetOut(escritor);
-                try { accion(Actual); Actual.Execute("wait 0"); }
-                finally { Console.SetOut(consola); salida = escritor.ToString(); hecho.Set(); }
-            });
-            hecho.Wait();
             return salida;
         }
 

@@ -109,6 +109,18 @@ namespace Host
             Console.WriteLine($"ERROR {e.GetType().Name}: {e.Message}");
         }
 
+        static int idleWorkers = int.MaxValue;
+
+        /// <summary>Pool threads running work now; the fewest ever seen is what runs when the app is idle
+        /// (threads of whoever hosts the phone), more means the app's background work is running.</summary>
+        static int BusyWorkers()
+        {
+            ThreadPool.GetMaxThreads(out var max, out _);
+            ThreadPool.GetAvailableThreads(out var available, out _);
+            idleWorkers = Math.Min(idleWorkers, max - available);
+            return max - available;
+        }
+
         /// <summary>Runs the UI until nothing is queued, no request is in flight and no timer is due.</summary>
         public static void RunUntilIdle(int maxMilliseconds = 30000)
         {
@@ -117,8 +129,8 @@ namespace Host
             {
                 if (Ui.RunOne()) continue;
                 if (FireDueTimers()) continue;
-                if (HttpWatch.InFlight > 0 || ThreadPool.PendingWorkItemCount > 0) { Ui.Wait(10); continue; }
-                if (!Ui.Wait(120) && Ui.IsEmpty && HttpWatch.InFlight == 0) return;
+                if (HttpWatch.InFlight > 0 || ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > idleWorkers) { Ui.Wait(10); continue; }
+                if (!Ui.Wait(120) && Ui.IsEmpty && HttpWatch.InFlight == 0 && BusyWorkers() <= idleWorkers) return;
             }
         }
 
