@@ -292,7 +292,6 @@ namespace Host
                     break;
                 case ListView list:
                     var rows = Rows(list);
-                    var items = list.ItemsSource.Cast<object>().ToList();
                     int row = int.TryParse(item, out var n) ? n : rows.FindIndex(r => Descendants(r).OfType<Label>().Any(l => l.Text == item) || (r as TextCell)?.Text == item);
                     list.NotifyRowTapped(row, rows[row]);
                     break;

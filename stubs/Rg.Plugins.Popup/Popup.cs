@@ -38,14 +38,6 @@ namespace Rg.Plugins.Popup.Pages
     {
         public Interfaces.IPopupAnimation Animation { get; set; }
 
-        /// <summary>A tap outside the popup: closes it unless the page answers false.</summary>
-        public bool SendBackgroundClick()
-        {
-            var close = OnBackgroundClicked();
-            if (close) Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync();
-            return close;
-        }
-
         protected virtual bool OnBackgroundClicked() => true;
     }
 }
