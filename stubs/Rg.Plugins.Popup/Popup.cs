@@ -39,6 +39,9 @@ namespace Rg.Plugins.Popup.Pages
         public Interfaces.IPopupAnimation Animation { get; set; }
 
         protected virtual bool OnBackgroundClicked() => true;
+
+        /// <summary>The back button closes the popup unless a page keeps it.</summary>
+        protected override bool OnBackButtonPressed() => false;
     }
 }
 
