@@ -3,7 +3,8 @@
 # reading commands from standard input (see README). The services stop when the phone does.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build dorvira.slnx -v q -nologo "-clp:ErrorsOnly;NoSummary" >&2
+log=$(mktemp)
+dotnet build dorvira.slnx -v q -nologo >"$log" 2>&1 || { cat "$log" >&2; exit 1; }
 dotnet stubs/Servicios/bin/Debug/net10.0/Servicios.dll --urls http://127.0.0.1:5080 >/dev/null 2>&1 &
 servicios=$!
 trap 'kill $servicios' EXIT
