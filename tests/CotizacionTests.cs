@@ -71,8 +71,12 @@ namespace Tests
         public void Cotizar_dos_paquetes_da_el_desglose_del_servicio()
         {
             var salida = Telefono.Sesion(true, Ruta.Y("type EntryCupon envio10", "tap btnContinuar").Y(DosPaquetes).Y(
-                "tap btnCotizar", "show", "tap btnTerrestre", "show", "tap btnContinuar", "show"));
+                "tap btnCotizar", "show", "tap btnAereo", "show", "back", "tap btnTerrestre", "show", "tap btnContinuar", "show"));
             Assert.Contains("Button btnAereo: [Aéreo]", salida);
+            // The air offer: freight 320 + 38 x 17.4 = 981.20, its own 10% coupon discount.
+            var aerea = salida.Substring(salida.IndexOf("Cotización Aérea"), salida.IndexOf("Cotización Terrestre") - salida.IndexOf("Cotización Aérea"));
+            Assert.Contains("Label: Aérea Servicio aéreo (17.4 kg)", aerea);
+            Assert.Contains("Label: $98.12", aerea);
             // 2 x 40x30x30 cm weigh 14.4 kg by volume, more than their 10 kg; with the 3 kg box:
             // 17.4 kg, freight 150 + 12.5 x 17.4 = 367.50, pickup 90, insurance 1% of 1000, 10% coupon.
             Assert.Contains("Label: Terrestre Servicio terrestre (17.4 kg)", salida);

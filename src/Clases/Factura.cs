@@ -362,6 +362,7 @@ namespace dorvira.Clases
         public decimal ead_foranea { get; set; }
         public decimal recoleccion_foranea { get; set; }
         public decimal t_importe { get; set; }
+        public decimal t_descuento { get; set; }
         public decimal iva { get; set; }
         public decimal iva_r_cliente { get; set; }
         public decimal total { get; set; }

@@ -77,7 +77,7 @@ namespace dorvira.Pantallas
                 DatosCotizacion[0] = "Aérea";
                 DatosCotizacion[1] = " CP:" + oCotizador.CP_Origen + " " + oCotizador.OrigenName;
                 DatosCotizacion[2] = " CP:" + oCotizador.CP_destino + " " + oCotizador.DestinoName;
-                DatosCotizacion[3] = oCotizadorItemsWS.result[0].terrestre.Descripcion;
+                DatosCotizacion[3] = oCotizadorItemsWS.result[0].aereo.Descripcion;
                 DatosCotizacion[4] = Math.Round(oCotizadorItemsWS.result[0].aereo.Costo, 2).ToString();
                 DatosCotizacion[5] = Math.Round(oCotizadorItemsWS.result[0].aereo.flete, 2).ToString();
                 DatosCotizacion[6] = Math.Round(oCotizadorItemsWS.result[0].aereo.recoleccion, 2).ToString();
@@ -95,7 +95,7 @@ namespace dorvira.Pantallas
                 DatosCotizacion[18] = Math.Round(oCotizadorItemsWS.result[0].aereo.recoleccion_foranea, 2).ToString();
                 DatosCotizacion[19] = lblColonia_Origen.Text;
                 DatosCotizacion[20] = lblColonia_Destino.Text;
-                DatosCotizacion[21] = Math.Round(oCotizadorItemsWS.result[0].terrestre.t_descuento, 2).ToString();
+                DatosCotizacion[21] = Math.Round(oCotizadorItemsWS.result[0].aereo.t_descuento, 2).ToString();
 
                 //PreGuia
                 oPreGuia.oDireccion = new PreGuiaDireccion();
