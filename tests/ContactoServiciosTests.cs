@@ -14,13 +14,15 @@ namespace Tests
                 "type EntryContacto_Nombre Ana Lopez", "type EntryContacto_Email ana@", "tap btnEnviarEmail",
                 "type EntryContacto_Email ana@correo.mx", "type EntryContacto_Telefono 8112345678", "type EntryContacto_Ciudad Monterrey",
                 "pick PickerContacto_Asunto Cotización", "type EntryContacto_Comentarios Quiero cotizar un envio", "tap btnEnviarEmail",
-                "show", "tap ImgWhats"));
+                "show", "tap ImgWhats", "tap ImgFace", "tap ImgMessenger"));
             Assert.Contains("ALERT Validacion: Favor de capturar un nombre", salida);
             Assert.Contains("ALERT Validacion: Favor de capturar un e-email", salida);
             Assert.Contains("ALERT Contacto: GRACIAS POR SUS COMENTARIOS. NOS COMUNICAREMOS CON USTED", salida);
             Assert.Contains("Entry EntryContacto_Nombre: ''", salida);
             Assert.Contains("-> Comentarios", salida);
             Assert.Contains("WHATSAPP +525550000000: ¡Hola Ejemplo Carga!", salida);
+            Assert.Contains("OPEN fb://page/000000000000000", salida);
+            Assert.Contains("OPEN https://m.me/ejemplocarga", salida);
             var guardado = File.ReadAllLines(Telefono.Mensajes).Last();
             Assert.Contains("\"asunto\":\"03\"", guardado);
             Assert.Contains("\"mensaje\":\"Quiero cotizar un envio\"", guardado);

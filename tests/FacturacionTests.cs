@@ -1,26 +1,22 @@
-using System.Reflection;
 using Xunit;
 
 namespace Tests
 {
     public class FacturacionTests
     {
-        static string Campo(object pagina, string nombre) =>
-            (string)pagina.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pagina);
-
         [Fact]
         public void Descargar_muestra_los_documentos_que_existen_con_sus_ligas()
         {
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
                 "tab Facturación", "tap btnDescargaFact",
-                "type EntryFolioFact F1001", "tap btnDescargaFact", "show"));
+                "type EntryFolioFact F1001", "tap btnDescargaFact", "show",
+                "tap ImgCartaPorte", "tap ImgFactCdfi", "tap ImgCompFactXml"));
             Assert.Contains("ALERT Validacion: Ingrese un numero de folio o talón!!", salida);
             Assert.Contains("Entry EntryFolioFact: 'MTY00012345'", salida);
             Assert.Contains("Image ImgCompFactXml", salida);
-            var home = Telefono.Actual.Top.Parent;
-            Assert.Equal("https://facturas.example/cartaporte/MTY00012345.pdf", Campo(home, "urlCartaPorte"));
-            Assert.Equal("https://facturas.example/factura/F1001.pdf", Campo(home, "urlPdfFact"));
-            Assert.Equal("https://facturas.example/complemento/F1001.xml", Campo(home, "urlXmlComp"));
+            Assert.Contains("OPEN https://facturas.example/cartaporte/MTY00012345.pdf", salida);
+            Assert.Contains("OPEN https://facturas.example/factura/F1001.pdf", salida);
+            Assert.Contains("OPEN https://facturas.example/complemento/F1001.xml", salida);
         }
 
         [Fact]
@@ -43,7 +39,7 @@ namespace Tests
                 "type EntryImporteReFact 812", "tap btnRastrearFact", "show", "tap rbDatosRefact", "show",
                 "type EntryRazonSocial MATERIALES DEL NORTE SA", "pick pickTipoSustitucion 1", "pick pickMetodoPago 0",
                 "pick pickUsoCFDI 0", "pick pickTipoPago 1", "pick pickRetIVA 0", "tap btnRefacturar",
-                "type EntryCtaBancaria 0123", "tap btnRefacturar", "show"));
+                "type EntryCtaBancaria 0123", "tap btnRefacturar", "show", "tap ImgFactCdfi"));
             Assert.Contains("ALERT Validacion: Ingrese el importe total!!", salida);
             Assert.Contains("Label lblNombreRem: FERRETERA REGIOMONTANA SA DE CV", salida);
             Assert.Contains("Label: FLETE TERRESTRE", salida);
@@ -52,8 +48,8 @@ namespace Tests
             Assert.Contains("ALERT Validación: Ingrese una cuenta bancaria para el tipo de pago seleccionado", salida);
             Assert.Contains("ALERT Mensaje: La refacturación se hizo correctamente", salida);
             Assert.Contains("Image ImgFactCdfi", salida.Substring(salida.LastIndexOf("> show")));
-            Assert.Matches(@"^https://facturas.example/factura/F1\d{3}\.pdf$", Campo(Telefono.Actual.Top, "urlPdfFact"));
-            Assert.NotEqual("https://facturas.example/factura/F1002.pdf", Campo(Telefono.Actual.Top, "urlPdfFact"));
+            Assert.Matches(@"OPEN https://facturas.example/factura/F1\d{3}\.pdf", salida);
+            Assert.DoesNotContain("OPEN https://facturas.example/factura/F1002.pdf", salida);
         }
 
         [Fact]

@@ -64,13 +64,15 @@ namespace Tests
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
                 "type EntryTalon MTY00012345", "tap btnConsultarTalon",
                 "tap btnHistorialEmbarques", "show", "tap btnSalir",
-                "tap btnVerFirma", "show", "tap btnSalir",
-                "tap btnVerEvidencia", "tap https://evidencias.example/evidencias/MTY00012345-1.pdf", "show"));
+                "tap btnVerFirma", "show", "tap btnGuardar", "tap btnSalir",
+                "tap btnVerEvidencia", "tap https://evidencias.example/evidencias/MTY00012345-1.pdf", "show", "tap btnDescargar"));
             Assert.Contains("(HistorialRastreo)", salida);
             Assert.Contains("Label: EN RUTA DE ENTREGA", salida);
             Assert.Contains("row 4:", salida);
             Assert.Contains("Image imgFirma: Uri: https://evidencias.example/firmas/MTY00012345.png", salida);
             Assert.Contains("WebView webView: https://evidencias.example/evidencias/MTY00012345-1.pdf", salida);
+            Assert.Contains("OPEN https://evidencias.example/firmas/MTY00012345.png", salida);
+            Assert.Contains("OPEN https://evidencias.example/evidencias/MTY00012345-1.pdf", salida);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Tests
             try
             {
                 var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
-                    "tab Sucursales", "show", "tap MONTERREY NORTE", "show", "tap ImgWhats", "tap Cerrar",
+                    "tab Sucursales", "show", "tap MONTERREY NORTE", "show", "tap btnMarcar", "tap btnLlegar", "tap ImgWhats", "tap Cerrar",
                     "pick PickerSucursales_sucursal GUADALAJARA CENTRO", "show"));
                 Assert.Contains("Sucursal: MONTERREY CENTRO | MONTERREY NORTE | MEXICO JUAREZ | GUADALAJARA CENTRO | MERIDA CENTRO", salida);
                 var cercanas = salida.Substring(0, salida.IndexOf("> tap MONTERREY NORTE"));
@@ -21,6 +21,8 @@ namespace Tests
                 Assert.Contains("Label lblDireccion: AV. UNIVERSIDAD 1500, ANAHUAC C.P. 66450@Ocurre", salida);
                 Assert.Contains("Label lblHoraLimite: Lunes a Viernes 16:00 ", salida);
                 Assert.Contains("AwesomeHyperLinkLabel lblTelefono: 8155500110", salida);
+                Assert.Contains("DIAL 8155500110", salida);
+                Assert.Contains("OPEN google.navigation:q=25.73,-100.31&mode=d", salida);
                 Assert.Contains("WHATSAPP +525550100000:", salida);
                 Assert.Contains("pin: GUADALAJARA CENTRO (20.6767,-103.3475)", salida);
             }
