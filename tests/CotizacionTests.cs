@@ -60,11 +60,13 @@ namespace Tests
         public void Una_ruta_sin_cobertura_muestra_el_mensaje_del_servicio()
         {
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
-                "tab Cotizador", "type EntryCotizadorCP_Origen 64000", "tap EntryListaCPOrigen", "pick Lista CENTRO",
+                "tab Cotizador", "type EntryCotizadorCP_Origen 99999", "tap EntryListaCPOrigen", "type busca ab", "tap btnSalir",
+                "type EntryCotizadorCP_Origen 64000", "tap EntryListaCPOrigen", "pick Lista CENTRO",
                 "type EntryCotizadorCP_Destino 97000", "tap EntryListaCPDestino", "pick Lista CENTRO", "tap btnContinuar", "show"));
             Assert.Contains("ALERT Verificación de cobertura: Sin cobertura: La ruta MONTERREY - MERIDA no tiene servicio terrestre", salida);
             Assert.Contains("ALERT Sin servicio:", salida);
             Assert.DoesNotContain("(CotizadorItems)", salida);
+            Assert.DoesNotContain("ERROR", salida);
         }
 
         [Fact]
@@ -94,7 +96,8 @@ namespace Tests
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
                 "tab Cotizador", "type EntryCotizadorCP_Origen 64000", "tap EntryListaCPOrigen", "pick Lista CENTRO",
                 "type EntryCotizadorCP_Destino 44100", "tap EntryListaCPDestino", "pick Lista AMERICANA", "tap btnContinuar",
-                "type item1_01 1", "type item1_02 4", "type item1_03 10", "type item1_04 10", "type item1_05 10", "tap btnCotizar", "show"));
+                "tap btnLimpiar", "tap btnCotizar", "type item1_01 1", "type item1_02 4", "type item1_03 10", "type item1_04 10", "type item1_05 10", "tap btnCotizar", "show"));
+            Assert.Contains("ALERT Cotizador: Debe ingresar al menos un paquete para enviar para poder cotizar.", salida);
             Assert.Contains("Cotización Terrestre (DetalleCotizacion)", salida);
             Assert.Contains("Label: $232.00", salida);
         }

@@ -37,7 +37,7 @@ namespace Tests
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
                 "tab Facturación", "type EntryTalonReFact MTY00067890", "tap btnRastrearFact",
                 "type EntryImporteReFact 812", "tap btnRastrearFact", "show", "tap rbDatosRefact", "show",
-                "type EntryRazonSocial MATERIALES DEL NORTE SA", "pick pickTipoSustitucion 1", "pick pickMetodoPago 0",
+                "type EntryRazonSocial MATERIALES DEL NORTE SA", "type EntryRFC M&N010101AB1", "pick pickTipoSustitucion 1", "pick pickMetodoPago 0",
                 "pick pickUsoCFDI 0", "pick pickTipoPago 1", "pick pickRetIVA 0", "tap btnRefacturar",
                 "type EntryCtaBancaria 0123", "tap btnRefacturar", "show", "tap ImgFactCdfi"));
             Assert.Contains("ALERT Validacion: Ingrese el importe total!!", salida);

@@ -126,9 +126,8 @@ namespace dorvira.Pantallas
                 oCotizador.datosForm = oCotizador.datosForm + "&CodigoPromocion=" + oCotizador.CodigoPromocion;
 
 
-                // Only null counts as an untouched package. After Limpiar the entries hold "",
-                // which is not null, so this check lets them through.
-                if (item1_01.Text == null && item2_01.Text == null && item3_01.Text == null && item4_01.Text == null)
+                // A quantity that is null or empty (as after Limpiar) counts as an untouched package.
+                if (string.IsNullOrEmpty(item1_01.Text) && string.IsNullOrEmpty(item2_01.Text) && string.IsNullOrEmpty(item3_01.Text) && string.IsNullOrEmpty(item4_01.Text))
                 {
                     await DisplayAlert("Cotizador", "Debe ingresar al menos un paquete para enviar para poder cotizar.", "Aceptar");
                     item1_01.Focus();

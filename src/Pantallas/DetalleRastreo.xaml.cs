@@ -36,7 +36,7 @@ namespace dorvira.Pantallas
 			try {
 				_conn = DependencyService.Get<ISQLiteDB>().GetConnection();
 				var dbPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "MySQLite.db3");
-				var conn = new SQLiteConnection(dbPath, true);
+				using var conn = new SQLiteConnection(dbPath, true);
 				conn.CreateTable<tListaTalon>();
 				// Only a waybill not already stored is inserted, so repeated lookups of the same
 				// number do not add duplicate rows to the saved list.
@@ -78,7 +78,7 @@ namespace dorvira.Pantallas
 				// Each branch only raises the percentage, so progress never drops whatever order
 				// the events arrive in. The only possible results are 10, 30, 60, 90, 95 and 100.
 				// For example, events "03", "13", "05" give 90 and "En Transito".
-				for (intNumEventos = 0; intNumEventos <= olstUltsEstados.item.Length - 1; intNumEventos++)
+				for (intNumEventos = 0; intNumEventos <= (olstUltsEstados?.item.Length ?? 0) - 1; intNumEventos++)
 				{
 					if (olstUltsEstados.item[intNumEventos].estadoembarque.ToString() == "01" && intPorcentaje < 0)
 					{
@@ -182,7 +182,7 @@ namespace dorvira.Pantallas
 				{
 					stHistorialEmbarques.IsVisible = false;
 				}
-				else if (lstUltsEstados.item[0] == null)
+				else if (lstUltsEstados.item.Length == 0 || lstUltsEstados.item[0] == null)
 				{
 					stHistorialEmbarques.IsVisible = false;
 				}
@@ -198,6 +198,7 @@ namespace dorvira.Pantallas
 			LoadPage(true);
 			DetalleTalon olstUltsEstados = new DetalleTalon();
 			oTalon = await olstUltsEstados.ObtenerInformacionTalon_Ws(NumTalon);
+			LoadPage(false);
 
 			if (oTalon != null) {
 				
@@ -239,8 +240,6 @@ namespace dorvira.Pantallas
 							btnVerEvidencia.IsVisible = true;
 						}
 
-						LoadPage(false);
-					
 					} else {
 						await DisplayAlert("Aviso", "Estimado cliente el número que introdujo para la búsqueda de embarques es incorrecto. Verifique que el número sea correcto!.", "Aceptar");
 					}

@@ -26,7 +26,7 @@ namespace dorvira.Pantallas
         protected override void OnAppearing()
         {
             string dbp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MySQLite.db3");
-            var db = new SQLiteConnection(dbp, storeDateTimeAsTicks: true);
+            using var db = new SQLiteConnection(dbp, storeDateTimeAsTicks: true);
             ResultadoSelect = SELECT_ALL(db);
             this.ListaUsuarios.ItemsSource = ResultadoSelect;
             // This hides the busy overlay, which may still be up when returning from the detail
@@ -35,19 +35,21 @@ namespace dorvira.Pantallas
             base.OnAppearing();
         }
 
-        void OnSelection(object sender, SelectedItemChangedEventArgs e)
+        async void OnSelection(object sender, SelectedItemChangedEventArgs e)
         {
             var n = (tListaTalon)e.SelectedItem;
+            // Resetting ItemsSource in OnAppearing clears the selection and raises this with null.
+            if (n == null) return;
             var talonSeleccionado = n.Talon.ToString();
 
             try
             {
-                LoadRastreo(talonSeleccionado);
+                await LoadRastreo(talonSeleccionado);
             }
             catch (System.Exception)
             {
-
-                throw;
+                LoginRastreo(false);
+                await DisplayAlert("Validación", "Ocurrio un problema con el servicio!!", "aceptar");
             }
         }
 
@@ -63,7 +65,7 @@ namespace dorvira.Pantallas
                 // number to delete.
                 var numTalon = img.Source.ToString().Replace("File: ", "");
                 string dbp = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MySQLite.db3");
-                var db = new SQLiteConnection(dbp, storeDateTimeAsTicks: true);
+                using var db = new SQLiteConnection(dbp, storeDateTimeAsTicks: true);
                 ResultadoDelete = Delete(db, numTalon);
                 await DisplayAlert("Aviso", "Se eliminó el registro", "OK");
                 // Re-running OnAppearing reloads the list from the database, so the deleted row
@@ -140,6 +142,10 @@ namespace dorvira.Pantallas
                         {
                             sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
                         }
+                    }
+                    else
+                    {
+                        sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
                     }
                 }
                 else

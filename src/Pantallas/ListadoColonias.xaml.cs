@@ -73,7 +73,8 @@ namespace dorvira.Pantallas
             // The list is rebuilt from the full loaded set on every keystroke, so deleting
             // characters widens the match again; matching is a case-insensitive substring test.
             string svar = busca.Text.ToLower();
-            // oDetalle stays null until a load succeeds, so typing before that would throw here.
+            // Nothing is listed until a load succeeds, so typing before that filters nothing.
+            if (oDetalle?.respuesta?.lstColonias == null) return;
             Lista.ItemsSource = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(svar)).ToList();
             svar = "";
         }

@@ -94,7 +94,7 @@ namespace dorvira.Pantallas
             string sqLiteFilename = "MySQLite.db3";
             string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             var path = Path.Combine(documentsPath, sqLiteFilename);
-            var db = new SQLiteConnection(path);
+            using var db = new SQLiteConnection(path);
             db.CreateTable<tListaTalon>();
 
             RetornoCompra objeto = new RetornoCompra();

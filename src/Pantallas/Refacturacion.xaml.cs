@@ -323,21 +323,19 @@ namespace dorvira.Pantallas
                     }
                 }
 
-                // Values are joined as raw text with no URL encoding. So a '&' or '=' typed into
-                // the business name, RFC or bank account splits or shifts the parameters the
-                // service receives. The retry path also resends razon, rfc and cuentaBanc from
-                // fields filled on the earlier attempt.
-                datosEnviar = "razon=" + razon + "&rfc=" + rfc + "&tipoSustitucion="
+                // The typed business name, RFC and bank account are URL-encoded, so a '&' or '='
+                // in them stays part of the value. The retry path also resends razon, rfc and
+                // cuentaBanc from fields filled on the earlier attempt.
+                datosEnviar = "razon=" + Uri.EscapeDataString(razon ?? "") + "&rfc=" + Uri.EscapeDataString(rfc ?? "") + "&tipoSustitucion="
                                     + stipoSustitucion + "&metodoPago=" + smetodoPago
                                     + "&usoCfdi=" + susoCfdi + "&tipoPago="
-                                    + stipoPago + "&cuentaBanc=" + cuentaBanc + "&iva=" + iva + "&folio=" + folio + "&talon=" + talon
+                                    + stipoPago + "&cuentaBanc=" + Uri.EscapeDataString(cuentaBanc ?? "") + "&iva=" + iva + "&folio=" + folio + "&talon=" + talon
                                     + "&TTalon=" + TTalon + "&IdCliente=" + IdCliente + "&FDocumentacion=" + FDocumentacion + "&IvaRCli=" + IvaRCli + "&ImportE=" + ImporteE + "&IvaOld="+IvaOld;
                 #endregion
 
                 oValidaRefacturacion = new ValidaRefacturacion();
                 // Disabled while the request is in flight so a second tap cannot send a duplicate
-                // re-invoice. It is re-enabled only on normal completion; if the call throws, the
-                // button stays disabled.
+                // re-invoice. It is re-enabled when the call completes or fails.
                 btnRefacturar.IsEnabled = false;
                 LoginRefacturacion(true);
                 // The web call runs off the UI thread. The result is assigned inside the lambda
@@ -368,10 +366,9 @@ namespace dorvira.Pantallas
                     esTruncado = false;
                     lblDescargaMsn.Text = "* De clic sobre el icono para descargar la nueva factura";
                     panelCallCenter.IsVisible = true;
-                    // Not awaited: the success alert has already closed and the download icons
-                    // appear when the lookup finishes. Exceptions from this call are not observed
-                    // here.
-                    DescargaFact();
+                    // The success alert has already closed; the download icons appear when the
+                    // lookup finishes, and a failure ends in the catch below.
+                    await DescargaFact();
                 }
                 else
                 {
@@ -396,9 +393,9 @@ namespace dorvira.Pantallas
             }
             catch (Exception ex)
             {
-                // Rethrowing from an async void handler sends the exception to the synchronization
-                // context, which typically ends the app. "throw ex" also resets the stack trace.
-                throw ex;
+                btnRefacturar.IsEnabled = true;
+                LoginRefacturacion(false);
+                await DisplayAlert("Error", "Ocurrio un problema con el servicio!!", "Aceptar");
             }
         }
 

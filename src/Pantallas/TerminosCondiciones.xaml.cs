@@ -43,7 +43,7 @@ namespace dorvira.Pantallas
         protected override void OnAppearing()
         {
             var dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MySQLite.db3");
-            var db = new SQLiteConnection(dbPath, true);
+            using var db = new SQLiteConnection(dbPath, true);
             ResultadoSelect = SELECT_ALL(db);
 
             base.OnAppearing();
@@ -69,7 +69,7 @@ namespace dorvira.Pantallas
                 // after the talon.
                 var sTalon = image.Source.ToString().Replace("File: ", "");
                 var dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MySQLite.db3");
-                var db = new SQLiteConnection(dbPath, true);
+                using var db = new SQLiteConnection(dbPath, true);
                 ResultadoDelete = Delete(db, sTalon);
                 await DisplayAlert("Aviso", "Se eliminó el registro", "OK");
                 // Calling base.OnAppearing alone does not rerun this class's override, so
@@ -114,8 +114,6 @@ namespace dorvira.Pantallas
                oTalon = vResult;
                sErrorValidacionRastreo = "";
 
-               // When the talon exists but oTalon is null, no error is set, so the code falls
-               // through to the detail screen with a null oTalon.
                if (oDetalleTalon.bExisteTalon)
                {
                    if (oTalon != null)
@@ -148,6 +146,10 @@ namespace dorvira.Pantallas
                            sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
                        }
 
+                   }
+                   else
+                   {
+                       sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
                    }
                }
                else
@@ -220,7 +222,7 @@ namespace dorvira.Pantallas
             _conn = DependencyService.Get<ISQLiteDB>().GetConnection();
 
             var dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MySQLite.db3");
-            var db = new SQLiteConnection(dbPath, true);
+            using var db = new SQLiteConnection(dbPath, true);
             IEnumerable<tAceptarTerminos> Resultado;
             // Consent is kept as a single row with IdTerminosCondiciones 1; if that row was never
             // inserted, the UPDATE changes nothing and the app still goes on to home.
