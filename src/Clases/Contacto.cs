@@ -32,7 +32,7 @@ namespace dorvira.Clases
             {
                 HttpContent httpContent = new StringContent(post, Encoding.UTF8, "application/json");
 
-                response = client.PostAsync(url, httpContent).Result;
+                response = await client.PostAsync(url, httpContent);
 
                 var respEnviar2 = await response.Content.ReadAsStringAsync();
                 respEnviar = respEnviar2;

@@ -74,7 +74,7 @@ namespace dorvira.Clases
             {
                 HttpContent httpContent = new StringContent(post, Encoding.UTF8, "application/json");
 
-                response = client.PostAsync(url, httpContent).Result;
+                response = await client.PostAsync(url, httpContent);
 
                 var respEnviar2 = await response.Content.ReadAsStringAsync();
                 respEnviar = respEnviar2;
@@ -193,7 +193,7 @@ namespace dorvira.Clases
             try
             {
                 HttpContent httpContent = new StringContent(post, Encoding.UTF8, "application/json");
-                response = client.PostAsync(url, httpContent).Result;
+                response = await client.PostAsync(url, httpContent);
 
                 var respEnviar2 = await response.Content.ReadAsStringAsync();
                 respEnviar = respEnviar2;
@@ -217,8 +217,7 @@ namespace dorvira.Clases
         }
 
         /// <summary>
-        /// The coupon, origin and destination are added to the query string without URL encoding,
-        /// so reserved characters change the request.
+        /// The coupon, origin and destination are URL-encoded into the query string.
         /// </summary>
         public async Task<ValidadorCupon> VerificarCupon_Ws(string Origen, string Destino, string Cupon)
         {
@@ -226,16 +225,16 @@ namespace dorvira.Clases
             ValidadorCupon oVal = new ValidadorCupon();
             
             string url = App.UrlServicios + "/WS/AppMobile/wsCuponV1.php?action=cupon&",urlRestFull;
-            urlRestFull = url + "codprom=" + Cupon + "&Origen=" + Origen + "&Destino=" + Destino;
+            urlRestFull = url + "codprom=" + Uri.EscapeDataString(Cupon ?? "") + "&Origen=" + Uri.EscapeDataString(Origen ?? "") + "&Destino=" + Uri.EscapeDataString(Destino ?? "");
 
             try
             {
-                HttpResponseMessage response = client.GetAsync(urlRestFull).Result;
+                HttpResponseMessage response = await client.GetAsync(urlRestFull);
 
                 var responseString = await response.Content.ReadAsStringAsync();
                 var jsonString = responseString;
 
-                oVal = JsonConvert.DeserializeObject<ValidadorCupon>(jsonString);
+                oVal = JsonConvert.DeserializeObject<ValidadorCupon>(jsonString) ?? oVal;
             }
             catch (Exception ex)
             {
@@ -305,9 +304,8 @@ namespace dorvira.Clases
                 // An empty body leaves bExisteCP false with no error message.
                 if (respEnviar != "")
                 {
-                    // A body of "null" deserializes to null, and the next line then throws and
-                    // ends in the catch.
-                    oDetalle = JsonConvert.DeserializeObject<ValidadorColonias>(respEnviar);
+                    // A body of "null" keeps the empty answer, so bExisteCP stays false.
+                    oDetalle = JsonConvert.DeserializeObject<ValidadorColonias>(respEnviar) ?? oDetalle;
                     if (oDetalle.respuesta != null)
                     {
                         if (SolicitaCP_Origen)

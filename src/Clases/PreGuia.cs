@@ -74,12 +74,12 @@ namespace dorvira.Clases
             string url = App.UrlServicios + "/WS/AppMobile/wsConfGuiaV1.php?action=BanderaRecoleccion";
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
 
                 var responseString = await response.Content.ReadAsStringAsync();
                 var jsonString = responseString;
 
-                oValRec = JsonConvert.DeserializeObject<ValidaRecoleccion>(jsonString);
+                oValRec = JsonConvert.DeserializeObject<ValidaRecoleccion>(jsonString) ?? oValRec;
             }
             catch (Exception ex)
             {
@@ -97,7 +97,7 @@ namespace dorvira.Clases
         public string RFC { get; set; }
 
         /// <summary>
-        /// The tax ID is placed in the URL without encoding. Every exception is swallowed, so
+        /// The tax ID is URL-encoded into the query. Every exception is swallowed, so
         /// failure and an empty body both return a ValidaRFC with valido false and no message.
         /// </summary>
         public async Task<ValidaRFC> ValidarRFC_Ws(string rfc)
@@ -106,16 +106,16 @@ namespace dorvira.Clases
             var oResult = new Result();
             ValidaRFC oValidaRfc = new ValidaRFC();
 
-            string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=ValidaRFC&rfc=" + rfc;
+            string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=ValidaRFC&rfc=" + Uri.EscapeDataString(rfc ?? "");
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
 
                 var responseString = await response.Content.ReadAsStringAsync();
                 var jsonString = responseString;
                 if (jsonString != "")
                 {
-                    oValidaRfc = JsonConvert.DeserializeObject<ValidaRFC>(jsonString);
+                    oValidaRfc = JsonConvert.DeserializeObject<ValidaRFC>(jsonString) ?? oValidaRfc;
                 }
                     
             }
@@ -147,10 +147,10 @@ namespace dorvira.Clases
             HttpClient client = new HttpClient();
             var oValidaFechasR = new ValidaFechasRecoleccion();
 
-            string url = App.UrlServicios + "/WS/AppMobile/wsConfGuiaV1.php?action=FechaRecoleccion&origen=" + origen;
+            string url = App.UrlServicios + "/WS/AppMobile/wsConfGuiaV1.php?action=FechaRecoleccion&origen=" + Uri.EscapeDataString(origen ?? "");
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
 
                 var responseString = await response.Content.ReadAsStringAsync();
                 var jsonString = responseString;

@@ -47,8 +47,7 @@ namespace dorvira.Clases
 
             try
             {
-                // Blocks on .Result, while the content read is awaited.
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 string res = await response.Content.ReadAsStringAsync();
 
                 if(res != "")
@@ -109,7 +108,7 @@ namespace dorvira.Clases
 
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 string res = await response.Content.ReadAsStringAsync();
 
                 if (res != "")
@@ -193,10 +192,10 @@ namespace dorvira.Clases
 
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 string res = await response.Content.ReadAsStringAsync();
 
-                oValFact = JsonConvert.DeserializeObject<ValidaFactura>(res);
+                oValFact = JsonConvert.DeserializeObject<ValidaFactura>(res) ?? oValFact;
 
             }
             catch (Exception)
@@ -226,10 +225,10 @@ namespace dorvira.Clases
 
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 string res = await response.Content.ReadAsStringAsync();
 
-                oValReFact = JsonConvert.DeserializeObject<ValidaRefacturacion>(res);
+                oValReFact = JsonConvert.DeserializeObject<ValidaRefacturacion>(res) ?? oValReFact;
 
             }
             catch (Exception)

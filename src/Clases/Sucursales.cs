@@ -25,7 +25,7 @@ namespace dorvira.Clases
             string url = App.UrlServicios + "/WS/AppMobile/wsSucV1.php?action=Sucursales";
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 var jsonString = await response.Content.ReadAsStringAsync();
 
                 SolicitudGuiaWs oSucursalesWs = JsonConvert.DeserializeObject<SolicitudGuiaWs>(jsonString);
@@ -62,7 +62,7 @@ namespace dorvira.Clases
             }
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).Result;
+                HttpResponseMessage response = await client.GetAsync(url);
                 var jsonString = await response.Content.ReadAsStringAsync();
 
                 oSucursales.oSucCercana = JsonConvert.DeserializeObject<SucursalesCercanas>(jsonString);
