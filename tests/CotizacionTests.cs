@@ -96,25 +96,35 @@ namespace Tests
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
                 "tab Cotizador", "type EntryCotizadorCP_Origen 64000", "tap EntryListaCPOrigen", "pick Lista CENTRO",
                 "type EntryCotizadorCP_Destino 44100", "tap EntryListaCPDestino", "pick Lista AMERICANA", "tap btnContinuar",
-                "tap btnLimpiar", "tap btnCotizar", "type item1_01 1", "type item1_02 4", "type item1_03 10", "type item1_04 10", "type item1_05 10", "tap btnCotizar", "show"));
+                "tap btnLimpiar", "tap btnCotizar", "type item1_01 1", "type item1_02 4", "type item1_03 10", "type item1_04 10", "type item1_05 10", "tap btnCotizar", "show",
+                "tap btnContinuar", "tap CheckTerminos", "show"));
             Assert.Contains("ALERT Cotizador: Debe ingresar al menos un paquete para enviar para poder cotizar.", salida);
             Assert.Contains("Cotización Terrestre (DetalleCotizacion)", salida);
             Assert.Contains("Label: $232.00", salida);
+            // Without pickup the service's flag blocks registering, and the terms do not lift it.
+            Assert.Contains("Button btnRegistrarGuia: [Pagar] [disabled]", salida.Substring(salida.LastIndexOf("> show")));
         }
 
         [Fact]
         public void La_solicitud_de_guia_marca_cada_formulario_y_pide_lo_que_falta()
         {
-            var salida = Telefono.Sesion(true, Guia.Y(
+            // The request is left once and opened again: only the open page takes the forms' data.
+            var salida = Telefono.Sesion(true, Guia.Y("back", "tap btnContinuar",
                 "show", "tap CheckTerminos", "tap btnRegistrarGuia",
                 "tap lsvValores 1", "type EntryRazonSocial ACME SA", "type EntryRFC XYZ", "tap btnGuardar", "show",
                 "type EntryRFC ACM010101AB1", "tap btnGuardar",
                 "tap lsvValores 5", $"pick CalendarioRecoleccion {Dia(DayOfWeek.Saturday):yyyy-MM-dd}", "tap btnRegresar").Y(Formularios).Y(
+                "tap lsvValores 4", "show", "tap btnRegresar", "tap lsvValores 5", "tap btnGuardar", "wait 2", "tap lsvValores 5", "show", "tap btnRegresar",
+                "tap lsvValores 6", "tap CheckORecolectada", "type Entry_EmailNotificaciones ana@correo.mx", "tap btnGuardar", "wait 2",
+                "tap lsvValores 6", "tap CheckORecolectada", "tap btnGuardar", "wait 2",
                 "show", "tap btnRegistrarGuia", "show"));
             Assert.Contains("Button btnRegistrarGuia: [Pagar] [disabled]", salida);
             Assert.Contains("ALERT Solicitud Guia: Información incompleta", salida);
             Assert.Contains("Label lblErrorRFC: Clave de RFC inválida", salida);
             Assert.Contains($"DISABLED {Dia(DayOfWeek.Saturday):yyyy-MM-dd}", salida);
+            // Reopened forms show what was saved, and saving them again keeps it.
+            Assert.Contains("Entry item1_01: '1' (Pza)", salida);
+            Assert.Contains($"-> {Dia():yyyy-MM-dd}", salida);
             var lista = salida.Substring(salida.LastIndexOf("(SolicitudGuia)"));
             Assert.DoesNotContain("Pendiente", lista);
             Assert.Contains("HybridWebView hybridWebView: https://pagos.example/3G/pay/BancApp.php?action=Index&data=", salida);

@@ -18,6 +18,7 @@ namespace dorvira.Pantallas
         private ItemList items;
         private PreGuia oPreGuia;
         private bool cbxTerminos = false;
+        private bool bRecoleccionBloqueada = false;
         private string ImagenConInfoCompleta = "icon_checkin.png";
         private string UrlTerminos = "";
 
@@ -63,11 +64,12 @@ namespace dorvira.Pantallas
             // Billing starts out marked complete, so it never blocks registration. When no RFC was
             // captured, btnRegistrarGuia_Clicked fills in defaults.
             oPreGuia.oFacturacion.EstatusCaptura = "Completo";
-            // Polls every 2 seconds for the life of the page; returning true at the end keeps the
-            // timer running. Each modal form writes its values into static App fields and sets its
-            // App.*_EstadoCaptura flag to "Completo". This callback copies them into oPreGuia and
-            // marks the matching menu row.
+            // Polls every 2 seconds while the page is in the navigation; once it is popped (its
+            // Parent is cleared) the timer stops without reading the App flags. Each modal form
+            // writes its values into static App fields and sets its App.*_EstadoCaptura flag to
+            // "Completo". This callback copies them into oPreGuia and marks the matching menu row.
             Device.StartTimer(TimeSpan.FromSeconds(2), () => {
+                if (Parent == null) return false;
                 if (oPreGuia.oFacturacion.EstatusCaptura != "" || oPreGuia.oFacturacion.EstatusCaptura == "Pendiente")
                 {
                     if (App.Factura_EstadoCaptura == "Completo")
@@ -392,6 +394,7 @@ namespace dorvira.Pantallas
             // is false.
             if (oValidaRecoleccion.bandera && !App.bRecoleccion)
             {
+                bRecoleccionBloqueada = true;
                 btnRegistrarGuia.IsEnabled = false;
                 btnRegistrarGuia.BackgroundColor = Color.Gray;
             }
@@ -399,7 +402,8 @@ namespace dorvira.Pantallas
 
         /// <summary>
         /// The terms checkbox and the register button move together. Ticking enables the button
-        /// with the brand color, and unticking disables it and greys it out.
+        /// with the brand color unless the pickup validation blocked it, and unticking disables it
+        /// and greys it out.
         /// </summary>
         private void CheckTerminos_Clicked()
         {
@@ -414,8 +418,11 @@ namespace dorvira.Pantallas
             {
                 cbxTerminos = true;
                 CheckTerminos.Source = "checkin.png";
-                btnRegistrarGuia.IsEnabled = true;
-                btnRegistrarGuia.BackgroundColor = Color.FromHex("#c7002a");
+                if (!bRecoleccionBloqueada)
+                {
+                    btnRegistrarGuia.IsEnabled = true;
+                    btnRegistrarGuia.BackgroundColor = Color.FromHex("#c7002a");
+                }
             }
         }
 

@@ -689,9 +689,9 @@ namespace dorvira.Pantallas
 		public void Acomodogrid()
 		{
 
-			// item1_01.Text starts as the empty string set by the Unfocused handler. A cell whose
-			// Text was never set may be null and would not match this check.
-			if (EntryPaq1.Text != null && EntryPaq1.Text != "" && item1_01.Text == "")
+			// A cell whose Text was never set is null, and one cleared by the Unfocused handler
+			// is the empty string; both count as an empty row.
+			if (EntryPaq1.Text != null && EntryPaq1.Text != "" && String.IsNullOrEmpty(item1_01.Text))
 			{
 				item1_01.Text = "1";
 				lastModel.paquete1 = 1;
@@ -707,7 +707,7 @@ namespace dorvira.Pantallas
 				item1_05.IsEnabled = false;
 			}
 
-			if (EntryPaq2.Text != null && EntryPaq2.Text != "" && item2_01.Text == "")
+			if (EntryPaq2.Text != null && EntryPaq2.Text != "" && String.IsNullOrEmpty(item2_01.Text))
 			{
 				item2_01.Text = "1";
 				lastModel.paquete2 = 1;
@@ -723,7 +723,7 @@ namespace dorvira.Pantallas
 				item2_05.IsEnabled = false;
 			}
 
-			if (EntryPaq3.Text != null && EntryPaq3.Text != "" && item3_01.Text == "")
+			if (EntryPaq3.Text != null && EntryPaq3.Text != "" && String.IsNullOrEmpty(item3_01.Text))
 			{
 				item3_01.Text = "1";
 				lastModel.paquete3 = 1;
@@ -738,7 +738,7 @@ namespace dorvira.Pantallas
 				item3_04.IsEnabled = false;
 				item3_05.IsEnabled = false;
 			}
-			if (EntryPaq4.Text != null && EntryPaq4.Text != "" && item4_01.Text == "")
+			if (EntryPaq4.Text != null && EntryPaq4.Text != "" && String.IsNullOrEmpty(item4_01.Text))
 			{
 				item4_01.Text = "1";
 				lastModel.paquete4 = 1;

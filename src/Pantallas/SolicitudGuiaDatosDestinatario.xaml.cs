@@ -220,9 +220,8 @@ namespace dorvira.Pantallas
                 return;
             }
 
-            // MaxLength="10" in the XAML caps input, so this only rejects shorter numbers; Length
-            // is not trimmed, so spaces or symbols count as characters toward the 10.
-            if (Entry_Telefono.Text.Length != 10)
+            // Exactly ten digits: shorter numbers and text with spaces or symbols are rejected.
+            if (Entry_Telefono.Text.Length != 10 || !System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
             {
                 mensaje = "Favor de Capturar el número del telefono a 10 digitos del Destinatario.";
                 Validacion = false;

@@ -140,8 +140,8 @@ namespace dorvira.Pantallas
 
             Clases.ValidaRFC oValidaFacturacion = new Clases.ValidaRFC();
 
-            // The remote check runs on a worker thread. Its result replaces the empty ValidaRFC,
-            // so if the call throws, the exception surfaces here and the page stays open.
+            // The remote check runs on a worker thread. Its result replaces the empty ValidaRFC;
+            // ValidarRFC_Ws catches its own failures and then answers valido false.
             await Task.Run( async () => { oValidaFacturacion = await oFacturacion.ValidarRFC_Ws(rfc); });
 
             // The general-public RFC is accepted even when the service rejects it. Both sides are

@@ -23,13 +23,14 @@ namespace dorvira.Pantallas
             btnGuardar.Clicked += btnGuardar_Clicked;
             btnRegresar.Clicked += btnRegresar_Clicked;
             // A date saved earlier on this screen is shown and preselected when the page is opened
-            // again. It was written as dd/MM/yyyy, and DateTime.Parse reads it with the device
-            // culture.
+            // again, and saving again keeps it. It was written as dd/MM/yyyy and is read back with
+            // that same format.
             if(App.Recoleccion_Fecha != null && App.Recoleccion_Fecha != "")
             {
-                DateTime dtm = DateTime.Parse(App.Recoleccion_Fecha);
+                DateTime dtm = DateTime.ParseExact(App.Recoleccion_Fecha, "dd/MM/yyyy", null);
                 lblFechaRecoleccion.Text = dtm.ToString("dddd dd-MM-yyyy");
                 CalendarioRecoleccion.SelectedDate = dtm;
+                selectDay = dtm;
             }
             diasDisponibles();
         }
@@ -129,12 +130,13 @@ namespace dorvira.Pantallas
                 }
                 else
                 {
-                    // bNextDay lets the suggested date be set once. This block records the first
-                    // day in the loop that is not today, and a later branch cannot overwrite it.
-                    // If all seven flags are not 'S', nextDay stays today.
+                    // bNextDay lets the suggested date be set once. Each block records the first
+                    // day in the loop that is not today and falls on its own service weekday, and a
+                    // later branch cannot overwrite it. If all seven flags are not 'S', nextDay
+                    // stays today.
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Monday)
                         { 
                             nextDay = day;
                             bNextDay = true;
@@ -160,7 +162,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Tuesday)
                         {
                             nextDay = day;
                             bNextDay = true;
@@ -185,7 +187,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Wednesday)
                         {
                             nextDay = day;
                             bNextDay = true;
@@ -210,7 +212,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Thursday)
                         {
                             nextDay = day;
                             bNextDay = true;
@@ -235,7 +237,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Friday)
                         {
                             nextDay = day;
                             bNextDay = true;
@@ -260,7 +262,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Saturday)
                         {
                             nextDay = day;
                             bNextDay = true;
@@ -285,7 +287,7 @@ namespace dorvira.Pantallas
                 {
                     if (!bNextDay)
                     {
-                        if (day.Date != System.DateTime.Now.Date)
+                        if (day.Date != System.DateTime.Now.Date && day.DayOfWeek == DayOfWeek.Sunday)
                         {
                             nextDay = day;
                             bNextDay = true;

@@ -154,10 +154,13 @@ namespace dorvira.Pantallas
 
                 oBandera = true;
             }
+            else
+            {
+                // No status picked: the cleared choices are saved as they are.
+                oBandera = true;
+            }
 
-            // Only reached with oBandera true, which needs at least one status picked and a
-            // non-blank e-mail. With no status picked, this button writes nothing and leaves the
-            // page open.
+            // Reached with no status picked, or with at least one and a non-blank e-mail.
             if (oBandera)
             {
                 // The untrimmed text is stored, so surrounding spaces are kept here and in

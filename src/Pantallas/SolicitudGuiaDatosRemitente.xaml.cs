@@ -245,10 +245,9 @@ namespace dorvira.Pantallas
                 Entry_Telefono.Focus();
                 return;
             }
-            // The length is taken on the untrimmed text and the characters are not checked to be
-            // digits; MaxLength="10" in the XAML keeps typed input at ten characters or fewer, so
-            // this check rejects shorter numbers, e.g. "55123" (5 characters).
-            if (Entry_Telefono.Text.Length != 10)
+            // Exactly ten digits: shorter numbers such as "55123" and text with spaces or letters
+            // are rejected.
+            if (Entry_Telefono.Text.Length != 10 || !System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
             {
                 Mensaje = "Favor de Capturar el número del telefono a 10 digitos del Remitente.";
                 Continua = false;
