@@ -76,6 +76,8 @@ namespace dorvira
                         CrossPermissions.Current.OpenAppSettings();
                     return permissionStatus;
                 }
+                else if (newPermissionStatus.ContainsKey(permission))
+                    permissionStatus = newPermissionStatus[permission];
             }
 
             return permissionStatus;

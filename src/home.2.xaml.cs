@@ -188,8 +188,8 @@ namespace dorvira
         {
             string Url = "", Estatus = "";
 
-            // SelectedIndex is -1 when nothing is selected, and the indexer then throws. This line
-            // runs outside the try block.
+            // SelectedIndex is -1 when nothing is selected, as when a reload clears the items.
+            if (PickerSucursales_sucursal.SelectedIndex < 0) return;
             string sel = PickerSucursales_sucursal.Items[PickerSucursales_sucursal.SelectedIndex];
             
             try
@@ -204,12 +204,11 @@ namespace dorvira
                         Estatus = oSuc.Estado;
                     }
                 }
-                // LoadsucursalesEstado is not awaited. It runs on while this handler returns, and
-                // its exceptions are not caught by this try.
-                if (Url != "") { LoginSucursales(true); LoadsucursalesEstado(Estatus); }
+                // A failure of the state load ends in the catch, which turns the spinner off.
+                if (Url != "") { LoginSucursales(true); await LoadsucursalesEstado(Estatus); }
             }
             catch (Exception)
-            { await DisplayAlert("Error", "Ocurrio un problema", "aceptar"); }
+            { LoginSucursales(false); await DisplayAlert("Error", "Ocurrio un problema", "aceptar"); }
         }
 
         private async void btnRecargarMapaGPS_Clicked(object sender, EventArgs e)
@@ -285,10 +284,10 @@ namespace dorvira
                     catch (Exception)
                     { sMensajeLoadSucursales = "Ups, algo salio mal, favor de reintentar"; }
 
-                    // Picker items are added without clearing earlier ones, so each reload adds
-                    // the branch names again.
+                    // Each load lists the branch names afresh.
                     if (oSucursales.bExitenSucursales == true)
                     {
+                        PickerSucursales_sucursal.Items.Clear();
                         foreach (var oSuc in oSucursales.lstSucursales)
                         {
                             PickerSucursales_sucursal.Items.Add(oSuc.Nombre);
@@ -311,8 +310,8 @@ namespace dorvira
             customMap.HeightRequest = ScreenSize.Height - 135 - 173;
             customMap.WidthRequest = ScreenSize.Width - 40;
             
-            // The custom pins are reset before each load. The pins already in customMap.Pins and
-            // in pines are not cleared here.
+            // The custom pins are reset before each load; the map's pins and pines are replaced
+            // when nearby branches are found.
             customMap.CustomPins = new List<CustomPin>();
 
             if (sMensajeLoadSucursales == "")
@@ -335,13 +334,14 @@ namespace dorvira
                 if (oSucursales.bExistenSucursalesCerca == true)
                 {
                     List<CustomPin> model = new List<CustomPin>();
-                    // PinsArr holds 80 entries, so a response with more than 80 branches throws on
-                    // PinsArr[i].
-                    CustomPin[] PinsArr = new CustomPin[80];
+                    // PinsArr holds one entry per branch of the response.
+                    CustomPin[] PinsArr = new CustomPin[oSucursales.oSucCercana.Respuesta.Length];
                     int i = 0;
 
                     // Each pin Id is its index in Respuesta. The tapped pin can then be matched to
                     // its branch data, and App.pines exposes the same list elsewhere.
+                    customMap.Pins.Clear();
+                    pines.Clear();
                     for (i = 0; i <= oSucursales.oSucCercana.Respuesta.Length - 1; i++)
                     {
                         CustomPin pin = new CustomPin
@@ -470,7 +470,7 @@ namespace dorvira
                 if (oSucursales.bExistenSucursalesCerca == true)
                 {
                     List<CustomPin> model = new List<CustomPin>();
-                    CustomPin[] PinsArr = new CustomPin[80];
+                    CustomPin[] PinsArr = new CustomPin[oSucursales.oSucCercana.Respuesta.Length];
                     int i = 0;
 
                     for (i = 0; i <= oSucursales.oSucCercana.Respuesta.Length - 1; i++)
@@ -604,9 +604,8 @@ namespace dorvira
         {
             string Folio="";
 
-            // Text.Trim() throws when the entry has never been set and its Text is null. A blank
-            // or whitespace-only folio shows this message and puts focus on the entry.
-            if (string.IsNullOrEmpty(EntryFolioFact.Text.Trim())) { await DisplayAlert("Validacion", "Ingrese un numero de folio o talón!!", "Aceptar"); EntryFolioFact.Focus(); return; }
+            // A null, blank or whitespace-only folio shows this message and puts focus on the entry.
+            if (string.IsNullOrEmpty(EntryFolioFact.Text?.Trim())) { await DisplayAlert("Validacion", "Ingrese un numero de folio o talón!!", "Aceptar"); EntryFolioFact.Focus(); return; }
 
             Folio = EntryFolioFact.Text.Replace(" ","");
 

@@ -204,9 +204,13 @@ namespace dorvira
             // ValidaTalon reports an invalid number by returning the string "error". Otherwise it
             // returns the number to use.
             talonValido = ValidaTalon(talon);
-            // Converts using the current culture. Text that is not a number throws here, before
-            // the shipment number is checked.
-            Importe = Convert.ToDouble(EntryImporteReFact.Text);
+            // Converts using the current culture. Text that is not a number is asked for again.
+            if (!double.TryParse(EntryImporteReFact.Text, out Importe))
+            {
+                await DisplayAlert("Validacion", "Ingrese el importe total!!", "Aceptar");
+                EntryImporteReFact.Focus();
+                return;
+            }
             if (talonValido == "error")
             {
                 await DisplayAlert("Error", "El Talón proporcionado: " + talon.ToUpper() + ", no es válido favor de revisarlo.", "Aceptar");
@@ -310,15 +314,14 @@ namespace dorvira
         private void EntryFolioFact_Focused(object sender, FocusEventArgs e)
         {
             stTalonFolio.IsVisible = true;
-            // The facturacion panel is sized from the contacto panel's height, not its own.
-            stPanelFacturacion.HeightRequest = stlPanelContacto.HeightRequest + 15;
+            stPanelFacturacion.HeightRequest = stPanelFacturacion.HeightRequest + 15;
         }
         private void EntryFolioFact_UnFocused(object sender, FocusEventArgs e)
         {
             if (EntryFolioFact.Text == null || EntryFolioFact.Text == "")
             {
                 stTalonFolio.IsVisible = false;
-                stPanelFacturacion.HeightRequest = stlPanelContacto.HeightRequest - 15;
+                stPanelFacturacion.HeightRequest = stPanelFacturacion.HeightRequest - 15;
             }
         }
         private void EntryTalonReFact_Focused(object sender, FocusEventArgs e)
@@ -391,12 +394,12 @@ namespace dorvira
             if (EntryContacto_Email.Text == null)
             {
                 stContacto_Email.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
             else if (EntryContacto_Email.Text == "")
             {
                 stContacto_Email.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
 
 
@@ -412,12 +415,12 @@ namespace dorvira
             if (EntryContacto_Telefono.Text == null)
             {
                 stContacto_Telefono.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
             else if (EntryContacto_Telefono.Text == "")
             {
                 stContacto_Telefono.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
         }
         private void EntryContacto_Ciudad_Focused(object sender, FocusEventArgs e)
@@ -430,12 +433,12 @@ namespace dorvira
             if (EntryContacto_Ciudad.Text == null)
             {
                 stContacto_Ciudad.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
             else if (EntryContacto_Ciudad.Text == "")
             {
                 stContacto_Ciudad.IsVisible = false;
-                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 10;
+                stlPanelContacto.HeightRequest = stlPanelContacto.HeightRequest - 15;
             }
         }
         /// <summary>

@@ -305,6 +305,10 @@ namespace dorvira
 							sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
 						}
 					}
+					else
+					{
+						sErrorValidacionRastreo = "Ocurrio un problema con el servicio!!";
+					}
 				}
 				else
 				{
@@ -313,9 +317,7 @@ namespace dorvira
 			});
 
 
-			// No error message means the lookup succeeded and respuesta[0] was filled. If oTalon
-			// is null while bExisteTalon is true, no message is set either, and this branch is
-			// reached.
+			// No error message means the lookup succeeded and respuesta[0] was filled.
 			if (sErrorValidacionRastreo != "")
 			{
 				await DisplayAlert("Validación", sErrorValidacionRastreo, "aceptar");

@@ -56,11 +56,13 @@ namespace Tests
         public void Un_importe_distinto_o_una_refacturacion_rechazada_muestran_el_motivo()
         {
             var salida = Telefono.Sesion(true, Telefono.Aceptar.Y(
-                "tab Facturación", "type EntryTalonReFact MTY-123", "type EntryImporteReFact 1000", "tap btnRastrearFact",
+                "tab Facturación", "type EntryTalonReFact MTY00012345", "type EntryImporteReFact mil", "tap btnRastrearFact",
+                "type EntryTalonReFact MTY-123", "type EntryImporteReFact 1000", "tap btnRastrearFact",
                 "type EntryTalonReFact MTY00012345", "type EntryImporteReFact 1000", "tap btnRastrearFact", "show", "back",
                 "type EntryTalonReFact MTY00012345", "type EntryImporteReFact 1450", "tap btnRastrearFact", "tap rbDatosRefact",
                 "type EntryRFC", "tap btnRefacturar", "type EntryRFC CNO0501", "pick pickTipoSustitucion 1", "pick pickMetodoPago 0",
                 "pick pickUsoCFDI 0", "pick pickTipoPago 0", "pick pickRetIVA 0", "tap btnRefacturar", "show"));
+            Assert.Contains("ALERT Validacion: Ingrese el importe total!!", salida);
             Assert.Contains("ALERT Error: El Talón proporcionado: MTY-123, no es válido favor de revisarlo.", salida);
             Assert.Contains("Label lblMensajeError: El importe no coincide con el total de la factura", salida);
             Assert.Contains("ALERT Validación: Ingrese un RFC", salida);
