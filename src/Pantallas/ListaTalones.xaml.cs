@@ -38,7 +38,7 @@ namespace dorvira.Pantallas
         async void OnSelection(object sender, SelectedItemChangedEventArgs e)
         {
             var n = (tListaTalon)e.SelectedItem;
-            // Resetting ItemsSource in OnAppearing clears the selection and raises this with null.
+            // A cleared selection raises this with a null item.
             if (n == null) return;
             var talonSeleccionado = n.Talon.ToString();
 

@@ -221,7 +221,7 @@ namespace dorvira.Pantallas
             }
 
             // Exactly ten digits: shorter numbers and text with spaces or symbols are rejected.
-            if (Entry_Telefono.Text.Length != 10 || !System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
             {
                 mensaje = "Favor de Capturar el número del telefono a 10 digitos del Destinatario.";
                 Validacion = false;

@@ -247,7 +247,7 @@ namespace dorvira.Pantallas
             }
             // Exactly ten digits: shorter numbers such as "55123" and text with spaces or letters
             // are rejected.
-            if (Entry_Telefono.Text.Length != 10 || !System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(Entry_Telefono.Text, "^[0-9]{10}$"))
             {
                 Mensaje = "Favor de Capturar el número del telefono a 10 digitos del Remitente.";
                 Continua = false;
