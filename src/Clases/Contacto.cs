@@ -34,8 +34,7 @@ namespace dorvira.Clases
 
                 response = await client.PostAsync(url, httpContent);
 
-                var respEnviar2 = await response.Content.ReadAsStringAsync();
-                respEnviar = respEnviar2;
+                respEnviar = await response.Content.ReadAsStringAsync();
 
                 Respuesta = JsonConvert.DeserializeObject<RespuestaCorreo>(respEnviar);
                 // A null RestEmail in the reply throws NullReferenceException here, which the

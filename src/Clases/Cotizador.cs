@@ -76,8 +76,7 @@ namespace dorvira.Clases
 
                 response = await client.PostAsync(url, httpContent);
 
-                var respEnviar2 = await response.Content.ReadAsStringAsync();
-                respEnviar = respEnviar2;
+                respEnviar = await response.Content.ReadAsStringAsync();
 
                 oCobertura = JsonConvert.DeserializeObject<Cobertura>(respEnviar);
                 if (oCobertura != null)
@@ -179,12 +178,11 @@ namespace dorvira.Clases
         /// </summary>
         public async Task<CotizadorWs> ObtenerCotizacion_Ws(Cotizador oCotizador)
         {
-            String url = "";
             sMensajeError = "";
             var oCotizadorItems = new CotizadorWs();
             HttpClient client = new HttpClient();
 
-            url = App.UrlServicios + "/WS/AppMobile/wsCotV1.php";
+            string url = App.UrlServicios + "/WS/AppMobile/wsCotV1.php";
 
             var post = JsonConvert.SerializeObject(oCotizador);
 
@@ -195,8 +193,7 @@ namespace dorvira.Clases
                 HttpContent httpContent = new StringContent(post, Encoding.UTF8, "application/json");
                 response = await client.PostAsync(url, httpContent);
 
-                var respEnviar2 = await response.Content.ReadAsStringAsync();
-                respEnviar = respEnviar2;
+                respEnviar = await response.Content.ReadAsStringAsync();
                 // Removes anything that looks like an HTML tag before parsing, since markup in the
                 // reply would break the JSON.
                 string respReporte = Regex.Replace(respEnviar, @"<.*?>", string.Empty);
@@ -224,15 +221,14 @@ namespace dorvira.Clases
             HttpClient client = new HttpClient();
             ValidadorCupon oVal = new ValidadorCupon();
             
-            string url = App.UrlServicios + "/WS/AppMobile/wsCuponV1.php?action=cupon&",urlRestFull;
-            urlRestFull = url + "codprom=" + Uri.EscapeDataString(Cupon ?? "") + "&Origen=" + Uri.EscapeDataString(Origen ?? "") + "&Destino=" + Uri.EscapeDataString(Destino ?? "");
+            string url = App.UrlServicios + "/WS/AppMobile/wsCuponV1.php?action=cupon&";
+            string urlRestFull = url + "codprom=" + Uri.EscapeDataString(Cupon ?? "") + "&Origen=" + Uri.EscapeDataString(Origen ?? "") + "&Destino=" + Uri.EscapeDataString(Destino ?? "");
 
             try
             {
                 HttpResponseMessage response = await client.GetAsync(urlRestFull);
 
-                var responseString = await response.Content.ReadAsStringAsync();
-                var jsonString = responseString;
+                var jsonString = await response.Content.ReadAsStringAsync();
 
                 oVal = JsonConvert.DeserializeObject<ValidadorCupon>(jsonString) ?? oVal;
             }
@@ -298,9 +294,7 @@ namespace dorvira.Clases
                     url = "/WS/AppMobile/wsColCotV1.php?origenCP=" + CP_Origen + "& destinoCP=" + CP_destino;
                 }
 
-                var response = await httpClient.GetStringAsync(url);
-
-                string respEnviar = response;
+                string respEnviar = await httpClient.GetStringAsync(url);
                 // An empty body leaves bExisteCP false with no error message.
                 if (respEnviar != "")
                 {

@@ -70,8 +70,7 @@ namespace dorvira.Clases
                 httpClient.DefaultRequestHeaders.ExpectContinue = false;
                 httpClient.BaseAddress = new Uri(App.UrlServicios);
 
-                var response = await httpClient.GetStringAsync("/WS/AppMobile/wsTraV2.php" + "?rastreo=" + NumTalon);
-                string respEnviar = response;
+                string respEnviar = await httpClient.GetStringAsync("/WS/AppMobile/wsTraV2.php?rastreo=" + NumTalon);
 
                 if (respEnviar != "")
                 {

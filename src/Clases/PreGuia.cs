@@ -76,8 +76,7 @@ namespace dorvira.Clases
             {
                 HttpResponseMessage response = await client.GetAsync(url);
 
-                var responseString = await response.Content.ReadAsStringAsync();
-                var jsonString = responseString;
+                var jsonString = await response.Content.ReadAsStringAsync();
 
                 oValRec = JsonConvert.DeserializeObject<ValidaRecoleccion>(jsonString) ?? oValRec;
             }
@@ -103,7 +102,6 @@ namespace dorvira.Clases
         public async Task<ValidaRFC> ValidarRFC_Ws(string rfc)
         {
             HttpClient client = new HttpClient();
-            var oResult = new Result();
             ValidaRFC oValidaRfc = new ValidaRFC();
 
             string url = App.UrlServicios + "/WS/AppMobile/wsRefTalV1.php?action=ValidaRFC&rfc=" + Uri.EscapeDataString(rfc ?? "");
@@ -111,8 +109,7 @@ namespace dorvira.Clases
             {
                 HttpResponseMessage response = await client.GetAsync(url);
 
-                var responseString = await response.Content.ReadAsStringAsync();
-                var jsonString = responseString;
+                var jsonString = await response.Content.ReadAsStringAsync();
                 if (jsonString != "")
                 {
                     oValidaRfc = JsonConvert.DeserializeObject<ValidaRFC>(jsonString) ?? oValidaRfc;
@@ -152,8 +149,7 @@ namespace dorvira.Clases
             {
                 HttpResponseMessage response = await client.GetAsync(url);
 
-                var responseString = await response.Content.ReadAsStringAsync();
-                var jsonString = responseString;
+                var jsonString = await response.Content.ReadAsStringAsync();
                 if(jsonString!="")
                 {
                     oValidaFechasR = JsonConvert.DeserializeObject<ValidaFechasRecoleccion>(jsonString);

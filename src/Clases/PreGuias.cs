@@ -12,7 +12,7 @@ namespace dorvira.Clases
         public static List<MenuPreGuias> ObtenerMenuPreGuias()
         {
 
-            string id = "icon_important.png";
+            string id_icon_pendiente = "icon_important.png";
             string id_icon_ok = "icon_checkin.png";
 
             List<MenuPreGuias> lstMenu = new List<MenuPreGuias>();
@@ -22,7 +22,7 @@ namespace dorvira.Clases
             // is true, and "Dirección Ocurre" when only bRecoleccion is true.
             MenuPreGuias oMenuPreGuia = new MenuPreGuias();
             oMenuPreGuia.Identificador = "7";
-            oMenuPreGuia.UrlImagen = id;
+            oMenuPreGuia.UrlImagen = id_icon_pendiente;
             oMenuPreGuia.NombreMenu = "Dirección ";
             if (!App.bRecoleccion)
             {
@@ -54,28 +54,28 @@ namespace dorvira.Clases
 
             oMenuPreGuia = new MenuPreGuias();
             oMenuPreGuia.Identificador = "2";
-            oMenuPreGuia.UrlImagen = id;
+            oMenuPreGuia.UrlImagen = id_icon_pendiente;
             oMenuPreGuia.NombreMenu = "Datos Remitente";
             oMenuPreGuia.Estatus = "Pendiente";
             lstMenu.Add(oMenuPreGuia);
 
             oMenuPreGuia = new MenuPreGuias();
             oMenuPreGuia.Identificador = "3";
-            oMenuPreGuia.UrlImagen = id;
+            oMenuPreGuia.UrlImagen = id_icon_pendiente;
             oMenuPreGuia.NombreMenu = "Datos Destinatario";
             oMenuPreGuia.Estatus = "Pendiente";
             lstMenu.Add(oMenuPreGuia);
 
             oMenuPreGuia = new MenuPreGuias();
             oMenuPreGuia.Identificador = "4";
-            oMenuPreGuia.UrlImagen = id;
+            oMenuPreGuia.UrlImagen = id_icon_pendiente;
             oMenuPreGuia.NombreMenu = "Descripción de los Paquetes";
             oMenuPreGuia.Estatus = "Pendiente";
             lstMenu.Add(oMenuPreGuia);
 
             oMenuPreGuia = new MenuPreGuias();
             oMenuPreGuia.Identificador = "5";
-            oMenuPreGuia.UrlImagen = id;
+            oMenuPreGuia.UrlImagen = id_icon_pendiente;
             oMenuPreGuia.NombreMenu = "Fecha de Recolección";
             oMenuPreGuia.Estatus = "Pendiente";
             // The pickup date step only applies when a pickup is requested.

@@ -36,7 +36,6 @@ namespace dorvira.Clases
         public async Task<Factura> ObtenerInformacionFactura_Ws(string NumTalon, Double ImporteTalon)
         {
             HttpClient client = new HttpClient();
-            Result oDetalle = new Result();
 
 
             Factura oDetalleFact = new Factura();
@@ -99,7 +98,6 @@ namespace dorvira.Clases
         public async Task<ExisteFacturaComplemento> ValidarExisteFacura_Ws(string talonFolio)
         {
             HttpClient client = new HttpClient();
-            Result oDetalle = new Result();
 
             ExisteFacturaComplemento oExisFactComp = new ExisteFacturaComplemento();
 
@@ -184,7 +182,6 @@ namespace dorvira.Clases
         public async Task<ValidaFactura> ObtenerValidaFactura_Ws(string NumTalon, string Folio)
         {
             HttpClient client = new HttpClient();
-            Result oDetalle = new Result();
 
             ValidaFactura oValFact = new ValidaFactura();
 
@@ -216,7 +213,6 @@ namespace dorvira.Clases
         public async Task<ValidaRefacturacion> ProcesoRefacturacion_Ws(string cadenaDatos)
         {
             HttpClient client = new HttpClient();
-            Result oDetalle = new Result();
 
 
             ValidaRefacturacion oValReFact = new ValidaRefacturacion();
