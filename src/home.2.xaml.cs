@@ -316,18 +316,14 @@ namespace dorvira
 
             if (sMensajeLoadSucursales == "")
             {
-                Xamarin.Forms.Maps.Map map = new Map();
-
                 // Centered on the device position with a 1 km radius. On a failed GPS read,
                 // oUbicacion keeps its initial coordinates.
-                Xamarin.Forms.Maps.Map map2 = new Map(
+                Xamarin.Forms.Maps.Map map = new Map(
                     MapSpan.FromCenterAndRadius(
                         new Position(oUbicacion.Latitud, oUbicacion.Longitud), Distance.FromKilometers(1))
-                ) { IsShowingUser = true }
-                ;
+                ) { IsShowingUser = true };
 
-                map2.WidthRequest = ScreenSize.Width - 40;
-                map = map2;
+                map.WidthRequest = ScreenSize.Width - 40;
 
 
 
@@ -369,7 +365,6 @@ namespace dorvira
                     App.pines = pines;
                 }
 
-                StackLayout newStack = new StackLayout { Spacing = 0 };
                 // A new map is added to stSucursales_Maps on each load without removing any
                 // earlier map.
                 stSucursales_Maps.Children.Add(map);
@@ -517,7 +512,6 @@ namespace dorvira
                     App.pines = pines;
                 }
                 
-                StackLayout newStack = new StackLayout { Spacing = 0 };                
                 stSucursales_Maps.Children.Add(map);
             }
             else

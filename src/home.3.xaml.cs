@@ -24,12 +24,8 @@ namespace dorvira
             {
                 Refacturacion refact = new Refacturacion();
 
-                ExisteFacturaComplemento LiqFact;
-
                 // The shipment number is sent in upper case.
-                LiqFact = await refact.ValidarExisteFacura_Ws(talonFolio.ToUpper());
-
-                this.oValFactComp = LiqFact;
+                this.oValFactComp = await refact.ValidarExisteFacura_Ws(talonFolio.ToUpper());
 
             });
             // Runs after the await, so the controls are updated from the caller's context.
@@ -244,10 +240,7 @@ namespace dorvira
             Refacturacion refact = new Refacturacion();
             await Task.Run(async () =>
             {
-                Factura refacturacion;
-
-                refacturacion = await refact.ObtenerInformacionFactura_Ws(NumTalon, Importe);
-                oFactura = refacturacion;
+                oFactura = await refact.ObtenerInformacionFactura_Ws(NumTalon, Importe);
                 sMensajeError = "";
                 if (refact.bExisteFactura == false)
                 {
@@ -288,7 +281,7 @@ namespace dorvira
                     // The length is taken before truncation. Only a scan of exactly 11 characters
                     // passes. A longer one is cut to 11 in the entry but still shows the format
                     // alert.
-                    int longitudTalon = EntryFolioFact.Text.ToString().Length;
+                    int longitudTalon = EntryFolioFact.Text.Length;
                     if (longitudTalon > 11)
                     {
                         EntryFolioFact.Text = EntryFolioFact.Text.Substring(0, 11);
@@ -520,7 +513,6 @@ namespace dorvira
                         mensajeError = "Favor de capturar un e-email";
                         EntryContacto_Email.Focus();
                     }
-                    oValEmail = null;
                 }
             }
             else
@@ -749,9 +741,9 @@ namespace dorvira
         public bool ExisteConexionAInternet()
         {
             bool ExisteInternet = true;
-            bool ConnectionProfiles = Plugin.Connectivity.CrossConnectivity.Current.IsConnected;
+            bool Conectado = Plugin.Connectivity.CrossConnectivity.Current.IsConnected;
 
-            if (ConnectionProfiles == true)
+            if (Conectado == true)
             {
                 ExisteInternet = true;
             }

@@ -236,7 +236,7 @@ namespace dorvira
 					// Scanned codes can be longer than a shipment number, so only the first 11
 					// characters are kept. After that, a result shorter than 11 characters is the
 					// only one that can fail the length check.
-					if (EntryTalon.Text.ToString().Length > 11)
+					if (EntryTalon.Text.Length > 11)
 					{
 						EntryTalon.Text = EntryTalon.Text.Substring(0, 11);
 					}
@@ -271,8 +271,7 @@ namespace dorvira
 			await Task.Run(async () =>
 			{
 				Clases.DetalleTalon oDetalleTalon = new Clases.DetalleTalon();
-				Clases.Talon TalonWS = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
-				oTalon = TalonWS;
+				oTalon = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
 				sErrorValidacionRastreo = "";
 				if (oDetalleTalon.bExisteTalon == true)
 				{
@@ -399,7 +398,6 @@ namespace dorvira
 
 		void EntryListaCPOrigen_Focused(object sender, FocusEventArgs e)
 		{
-			EntryListaCPOrigen.Text = EntryListaCPOrigen.Text;
 			Llamar_ListaColoniasOrigen();
 		}
 
@@ -474,7 +472,6 @@ namespace dorvira
 
 		void EntryListaCPDestino_Focused(object sender, FocusEventArgs e)
 		{
-			EntryListaCPDestino.Text = EntryListaCPDestino.Text;
 			Llamar_ListaColoniasDestino();
 		}
 
@@ -614,13 +611,12 @@ namespace dorvira
 			Limpiar();
 		}
 
-		async System.Threading.Tasks.Task LoadCobertura(Clases.Cotizador oCotizador)
+		async Task LoadCobertura(Clases.Cotizador oCotizador)
 		{
 
 			await Task.Run(async () =>
 			{
-				Clases.Cotizador CotizadorWS = await oCotizador.Obtenercobertura_Ws(oCotizador);
-				oCotizadorWS = CotizadorWS;
+				oCotizadorWS = await oCotizador.Obtenercobertura_Ws(oCotizador);
 			});
 
 			// oCotizadorWS is replaced by the service result, but the error text is read from the
@@ -630,7 +626,7 @@ namespace dorvira
 				await DisplayAlert("Verificación de cobertura", oCotizador.sMensajeError, "aceptar");
 			}
 		}
-		async System.Threading.Tasks.Task ValidaCupon(Clases.Cotizador oCotizador)
+		async Task ValidaCupon(Clases.Cotizador oCotizador)
 		{
 			ValidadorCupon resValCupon = new ValidadorCupon();
 			await Task.Run(async () =>
