@@ -122,7 +122,7 @@ namespace dorvira.Pantallas
                 if (oCotizador.ConRetencionIVA.ToUpper() == "S"){ oCotizador.datosForm = oCotizador.datosForm + "&ChkRetIva=1"; }
                 if (oCotizador.ConEntregaDomicilio.ToUpper() == "S"){ oCotizador.datosForm = oCotizador.datosForm + "&ChkEad=1"; }
                 // The declared value is written with the current culture's decimal separator.
-                oCotizador.datosForm = oCotizador.datosForm + "&ValDec=" + oCotizador.ValorDeclarado.ToString(); ;
+                oCotizador.datosForm = oCotizador.datosForm + "&ValDec=" + oCotizador.ValorDeclarado.ToString();
                 oCotizador.datosForm = oCotizador.datosForm + "&CodigoPromocion=" + oCotizador.CodigoPromocion;
 
 
@@ -159,20 +159,20 @@ namespace dorvira.Pantallas
                                                                                                            Carton: 0);
 
                         PreGuiaConceptos oConcepto1 = new PreGuiaConceptos();
-                        oConcepto1.Cantidad = decimal.Parse(item1_01.Text.ToString());
-                        oConcepto1.Peso = decimal.Parse(item1_02.Text.ToString());
-                        oConcepto1.Largo = decimal.Parse(item1_03.Text.ToString());
-                        oConcepto1.Ancho = decimal.Parse(item1_04.Text.ToString());
-                        oConcepto1.Alto = decimal.Parse(item1_05.Text.ToString());
+                        oConcepto1.Cantidad = decimal.Parse(item1_01.Text);
+                        oConcepto1.Peso = decimal.Parse(item1_02.Text);
+                        oConcepto1.Largo = decimal.Parse(item1_03.Text);
+                        oConcepto1.Ancho = decimal.Parse(item1_04.Text);
+                        oConcepto1.Alto = decimal.Parse(item1_05.Text);
 
                         // The App statics keep the figures for other screens. They are only
                         // overwritten for slots that are added, so a skipped slot keeps whatever
                         // an earlier quote stored.
-                        App.cant1 = decimal.Parse(item1_01.Text.ToString());
-                        App.peso1 = decimal.Parse(item1_02.Text.ToString());
-                        App.largo1 = decimal.Parse(item1_03.Text.ToString());
-                        App.ancho1 = decimal.Parse(item1_04.Text.ToString());
-                        App.alto1 = decimal.Parse(item1_05.Text.ToString());
+                        App.cant1 = decimal.Parse(item1_01.Text);
+                        App.peso1 = decimal.Parse(item1_02.Text);
+                        App.largo1 = decimal.Parse(item1_03.Text);
+                        App.ancho1 = decimal.Parse(item1_04.Text);
+                        App.alto1 = decimal.Parse(item1_05.Text);
 
 
                         oPreGuia.oDescripcionPaq.lstConceptos.Add(oConcepto1);
@@ -203,17 +203,17 @@ namespace dorvira.Pantallas
                                                                    Darformato(item2_04.Text), Darformato(item2_05.Text), 0, peso_vol, Carton: 1);
 
                         PreGuiaConceptos oConcepto2 = new PreGuiaConceptos();
-                        oConcepto2.Cantidad = decimal.Parse(item2_01.Text.ToString());
-                        oConcepto2.Peso = decimal.Parse(item2_02.Text.ToString());
-                        oConcepto2.Largo = decimal.Parse(item2_03.Text.ToString());
-                        oConcepto2.Ancho = decimal.Parse(item2_04.Text.ToString());
-                        oConcepto2.Alto = decimal.Parse(item2_05.Text.ToString());
+                        oConcepto2.Cantidad = decimal.Parse(item2_01.Text);
+                        oConcepto2.Peso = decimal.Parse(item2_02.Text);
+                        oConcepto2.Largo = decimal.Parse(item2_03.Text);
+                        oConcepto2.Ancho = decimal.Parse(item2_04.Text);
+                        oConcepto2.Alto = decimal.Parse(item2_05.Text);
 
-                        App.cant2 = decimal.Parse(item2_01.Text.ToString());
-                        App.peso2 = decimal.Parse(item2_02.Text.ToString());
-                        App.largo2 = decimal.Parse(item2_03.Text.ToString());
-                        App.ancho2 = decimal.Parse(item2_04.Text.ToString());
-                        App.alto2 = decimal.Parse(item2_05.Text.ToString());
+                        App.cant2 = decimal.Parse(item2_01.Text);
+                        App.peso2 = decimal.Parse(item2_02.Text);
+                        App.largo2 = decimal.Parse(item2_03.Text);
+                        App.ancho2 = decimal.Parse(item2_04.Text);
+                        App.alto2 = decimal.Parse(item2_05.Text);
 
 
                         oPreGuia.oDescripcionPaq.lstConceptos.Add(oConcepto2);
@@ -246,17 +246,17 @@ namespace dorvira.Pantallas
                                                                    Darformato(item3_04.Text), Darformato(item3_05.Text), 0, peso_vol, Carton: 2);
 
                         PreGuiaConceptos oConcepto3 = new PreGuiaConceptos();
-                        oConcepto3.Cantidad = decimal.Parse(item3_01.Text.ToString());
-                        oConcepto3.Peso = decimal.Parse(item3_02.Text.ToString());
-                        oConcepto3.Largo = decimal.Parse(item3_03.Text.ToString());
-                        oConcepto3.Ancho = decimal.Parse(item3_04.Text.ToString());
-                        oConcepto3.Alto = decimal.Parse(item3_05.Text.ToString());
+                        oConcepto3.Cantidad = decimal.Parse(item3_01.Text);
+                        oConcepto3.Peso = decimal.Parse(item3_02.Text);
+                        oConcepto3.Largo = decimal.Parse(item3_03.Text);
+                        oConcepto3.Ancho = decimal.Parse(item3_04.Text);
+                        oConcepto3.Alto = decimal.Parse(item3_05.Text);
 
-                        App.cant3 = decimal.Parse(item3_01.Text.ToString());
-                        App.peso3 = decimal.Parse(item3_02.Text.ToString());
-                        App.largo3 = decimal.Parse(item3_03.Text.ToString());
-                        App.ancho3 = decimal.Parse(item3_04.Text.ToString());
-                        App.alto3 = decimal.Parse(item3_05.Text.ToString());
+                        App.cant3 = decimal.Parse(item3_01.Text);
+                        App.peso3 = decimal.Parse(item3_02.Text);
+                        App.largo3 = decimal.Parse(item3_03.Text);
+                        App.ancho3 = decimal.Parse(item3_04.Text);
+                        App.alto3 = decimal.Parse(item3_05.Text);
 
 
 
@@ -290,17 +290,17 @@ namespace dorvira.Pantallas
                                                                    Darformato(item4_04.Text), Darformato(item4_05.Text), 0, peso_vol, Carton: 3);
 
                         PreGuiaConceptos oConcepto4 = new PreGuiaConceptos();
-                        oConcepto4.Cantidad = decimal.Parse(item4_01.Text.ToString());
-                        oConcepto4.Peso = decimal.Parse(item4_02.Text.ToString());
-                        oConcepto4.Largo = decimal.Parse(item4_03.Text.ToString());
-                        oConcepto4.Ancho = decimal.Parse(item4_04.Text.ToString());
-                        oConcepto4.Alto = decimal.Parse(item4_05.Text.ToString());
+                        oConcepto4.Cantidad = decimal.Parse(item4_01.Text);
+                        oConcepto4.Peso = decimal.Parse(item4_02.Text);
+                        oConcepto4.Largo = decimal.Parse(item4_03.Text);
+                        oConcepto4.Ancho = decimal.Parse(item4_04.Text);
+                        oConcepto4.Alto = decimal.Parse(item4_05.Text);
 
-                        App.cant4 = decimal.Parse(item4_01.Text.ToString());
-                        App.peso4 = decimal.Parse(item4_02.Text.ToString());
-                        App.largo4 = decimal.Parse(item4_03.Text.ToString());
-                        App.ancho4 = decimal.Parse(item4_04.Text.ToString());
-                        App.alto4 = decimal.Parse(item4_05.Text.ToString());
+                        App.cant4 = decimal.Parse(item4_01.Text);
+                        App.peso4 = decimal.Parse(item4_02.Text);
+                        App.largo4 = decimal.Parse(item4_03.Text);
+                        App.ancho4 = decimal.Parse(item4_04.Text);
+                        App.alto4 = decimal.Parse(item4_05.Text);
 
 
                         oPreGuia.oDescripcionPaq.lstConceptos.Add(oConcepto4);
@@ -403,8 +403,7 @@ namespace dorvira.Pantallas
 
             await Task.Run(async () =>
             {
-                CotizadorWs oResp = await oCotizador.ObtenerCotizacion_Ws(oCotizador);
-                oCotizadorItemsWS = oResp;
+                oCotizadorItemsWS = await oCotizador.ObtenerCotizacion_Ws(oCotizador);
 
             });
         }

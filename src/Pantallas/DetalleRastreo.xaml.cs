@@ -45,7 +45,7 @@ namespace dorvira.Pantallas
 				{
 					tListaTalon registtro = new tListaTalon { Talon = talon, Destino = DESTINO,
 						Origen = ORIGEN, FechaEmbarque = FECHA_DE_EMBARQUE, esComprada = false };
-					var result = _conn.InsertAsync(registtro);
+					_conn.InsertAsync(registtro);
 				}
 
 				// This is async void and is not awaited. The labels filled in below show the
@@ -196,8 +196,8 @@ namespace dorvira.Pantallas
 		{
 			base.OnAppearing();
 			LoadPage(true);
-			DetalleTalon olstUltsEstados = new DetalleTalon();
-			oTalon = await olstUltsEstados.ObtenerInformacionTalon_Ws(NumTalon);
+			DetalleTalon oDetalleTalon = new DetalleTalon();
+			oTalon = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
 			LoadPage(false);
 
 			if (oTalon != null) {
@@ -212,7 +212,7 @@ namespace dorvira.Pantallas
 						lblDestino.Text = oTalon.respuesta[0].detalle.item.DESTINO;
 						lblPeso.Text = oTalon.respuesta[0].detalle.item.PESO;
 						lblPiezas.Text = oTalon.respuesta[0].detalle.item.PIEZAS;
-						lbl_UE_Fecha.Text = oTalon.respuesta[0].ultimo_estado.fecha; ;
+						lbl_UE_Fecha.Text = oTalon.respuesta[0].ultimo_estado.fecha;
 
 						// An empty receiver name from the service means the shipment has not been
 						// delivered yet.

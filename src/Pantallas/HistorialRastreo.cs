@@ -1,21 +1,20 @@
-#pragma warning disable CS1591
-#pragma warning disable 0612
-#pragma warning disable 0618
 using System;
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms.Xaml;
 
 namespace dorvira.Pantallas
 {
 
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	public partial class HistorialRastreo : global::Rg.Plugins.Popup.Pages.PopupPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class HistorialRastreo : PopupPage
 	{
 		
 		public HistorialRastreo (string NumTalon, dorvira.Clases.Estados olstUltsEstados)
 		{
 			try {
 			this.InitializeComponent ();
-			} catch (global::System.Exception ) {
+			} catch (Exception) {
 			}
 			// The item template binds estado, sucursal and fecha on each entry of item.
 			lblUltmosEmbarques.ItemsSource = olstUltsEstados.item;
@@ -46,6 +45,3 @@ namespace dorvira.Pantallas
 		}
 	}
 }
-#pragma warning restore CS1591
-#pragma warning restore 0612
-#pragma warning restore 0618

@@ -37,10 +37,10 @@ namespace dorvira.Pantallas
 
         async void OnSelection(object sender, SelectedItemChangedEventArgs e)
         {
-            var n = (tListaTalon)e.SelectedItem;
+            var registro = (tListaTalon)e.SelectedItem;
             // A cleared selection raises this with a null item.
-            if (n == null) return;
-            var talonSeleccionado = n.Talon.ToString();
+            if (registro == null) return;
+            var talonSeleccionado = registro.Talon.ToString();
 
             try
             {
@@ -110,8 +110,8 @@ namespace dorvira.Pantallas
                 DetalleTalon oDetalleTalon = new DetalleTalon();
                 oTalon = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
 
-                // An empty string means no error. Line 138 relies on this to choose between the
-                // alert and navigation.
+                // An empty string means no error. The check after the await relies on this to
+                // choose between the alert and navigation.
                 sErrorValidacionRastreo = "";
                 if (oDetalleTalon.bExisteTalon == true)
                 {

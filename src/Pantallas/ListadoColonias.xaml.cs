@@ -76,7 +76,6 @@ namespace dorvira.Pantallas
             // Nothing is listed until a load succeeds, so typing before that filters nothing.
             if (oDetalle?.respuesta?.lstColonias == null) return;
             Lista.ItemsSource = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(svar)).ToList();
-            svar = "";
         }
 
         private async void Lista_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -85,11 +84,9 @@ namespace dorvira.Pantallas
             // Selection is taken only while the page is enabled.
             if (this.IsEnabled)
             {
-                var l = e.SelectedItem;
-                CotizadorColoniasCP selection = new CotizadorColoniasCP();
                 // Clearing the selection also raises ItemSelected with a null item, which would
                 // make selection null here.
-                selection = l as CotizadorColoniasCP;
+                var selection = e.SelectedItem as CotizadorColoniasCP;
 
                 if (SolicitaCP_Origen  )
                 {
@@ -138,7 +135,7 @@ namespace dorvira.Pantallas
             overloadCodigosPostales.IsVisible = true;
             // sMensajeLoad is empty only when the service answered and reported that the postal
             // code exists; any other text shows the reload button.
-            await Loadsucursales();
+            await LoadColonias();
             if (sMensajeLoad == "")
             {
                 Lista.ItemsSource = oDetalle.respuesta.lstColonias;
@@ -154,7 +151,7 @@ namespace dorvira.Pantallas
         }
 
 
-        async Task Loadsucursales()
+        async Task LoadColonias()
         {
             Cotizador oCotizador = new Cotizador();
             sMensajeLoad = "";
@@ -232,12 +229,12 @@ namespace dorvira.Pantallas
         /// </summary>
         public IEnumerable<GroupColonias<string, CotizadorColoniasCP>> listar(string filtro = "")
         {
-            IEnumerable<CotizadorColoniasCP> sucursales = oDetalle.respuesta.lstColonias;
+            IEnumerable<CotizadorColoniasCP> lista = oDetalle.respuesta.lstColonias;
 
             if (!string.IsNullOrEmpty(filtro))
-                sucursales = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(filtro.ToLower()));
+                lista = oDetalle.respuesta.lstColonias.Where(l => l.nombre.ToLower().Contains(filtro.ToLower()));
             
-            var mapa = sucursales.OrderBy(colonias => colonias.nombre).GroupBy(colonias => colonias.nombre).Select(grupos => new GroupColonias<string, CotizadorColoniasCP>(grupos.Key, grupos));
+            var mapa = lista.OrderBy(colonias => colonias.nombre).GroupBy(colonias => colonias.nombre).Select(grupos => new GroupColonias<string, CotizadorColoniasCP>(grupos.Key, grupos));
             return mapa;
         }
     }

@@ -25,10 +25,10 @@ namespace dorvira.Pantallas
             InitializeComponent();
 
             oPreGuia = (PreGuia)objPreGuia;
-            GenerarJson((PreGuia)objPreGuia);
+            GenerarJson(objPreGuia);
 
-            string server_str = (encriptada.Replace("+", "_").Replace("/", ",").Replace("=","-"));
-            string url_str = ("https://pagos.example/3G/pay/BancApp.php?action=Index&data=");
+            string server_str = encriptada.Replace("+", "_").Replace("/", ",").Replace("=","-");
+            string url_str = "https://pagos.example/3G/pay/BancApp.php?action=Index&data=";
 
             hybridWebView.RegisterAction(data => registraDatos(data));
             hybridWebView.Uri = url_str + server_str;
@@ -97,8 +97,7 @@ namespace dorvira.Pantallas
             using var db = new SQLiteConnection(path);
             db.CreateTable<tListaTalon>();
 
-            RetornoCompra objeto = new RetornoCompra();
-            objeto = JsonConvert.DeserializeObject<RetornoCompra>(cadena);
+            RetornoCompra objeto = JsonConvert.DeserializeObject<RetornoCompra>(cadena);
             tListaTalon favorito = new tListaTalon { Talon = objeto.talon, Destino = objeto.destino, Origen = objeto.origen, FechaEmbarque = objeto.fecha, esComprada = true };
 
             try

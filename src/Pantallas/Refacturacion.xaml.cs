@@ -12,7 +12,7 @@ namespace dorvira.Pantallas
 {
     public partial class Refacturacion : ContentPage
     {
-        bool esTruncado = false;
+        bool esReintento = false;
         string razon, rfc, cuentaBanc, stipoSustitucion, smetodoPago, susoCfdi, stipoPago, iva;
         string folio, talon, TTalon, IdCliente, FDocumentacion, IvaRCli, ImporteE, IvaOld;
         TipoSustitucion[] tipoSustitucion;
@@ -193,9 +193,9 @@ namespace dorvira.Pantallas
             ValidaRefacturacion oValidaRefacturacion;
 
             #region "validaciones"
-            // Validation runs only on the first attempt. After a failure, esTruncado is set and
+            // Validation runs only on the first attempt. After a failure, esReintento is set and
             // the data panel is hidden, so the retry button resubmits without asking again.
-            if (!esTruncado)
+            if (!esReintento)
             {
                 if (EntryRazonSocial.Text == null || EntryRazonSocial.Text.Trim() == "")
                 {
@@ -246,7 +246,7 @@ namespace dorvira.Pantallas
                 // service catalog changes which types require an account.
                 if (pickTipoPago.SelectedIndex == 1 || pickTipoPago.SelectedIndex == 4 || pickTipoPago.SelectedIndex == 3)
                 {
-                    if (EntryCtaBancaria.Text == null || EntryCtaBancaria.Text.Trim().TrimEnd() == "")
+                    if (EntryCtaBancaria.Text == null || EntryCtaBancaria.Text.Trim() == "")
                     {
                         await DisplayAlert("Validación", "Ingrese una cuenta bancaria para el tipo de pago seleccionado", "Aceptar");
                         EntryCtaBancaria.Focus();
@@ -261,10 +261,10 @@ namespace dorvira.Pantallas
 
             try
             {
-                // On a retry after a failed re-invoice (esTruncado true), validation and this
+                // On a retry after a failed re-invoice (esReintento true), validation and this
                 // block are skipped. The keys and entries captured on the first attempt are resent
                 // unchanged, and edits made to the form since then are ignored.
-                if (!esTruncado)
+                if (!esReintento)
                 {
                     // Reset before lookup so a key from an earlier attempt is never sent when the
                     // current description finds no match.
@@ -306,11 +306,11 @@ namespace dorvira.Pantallas
                         }
                     }
                     seleccion = pickTipoPago.Items[pickTipoPago.SelectedIndex];
-                    foreach (TipoPago mp in lstTipoPago)
+                    foreach (TipoPago tp in lstTipoPago)
                     {
-                        if (mp.Descripcion == seleccion)
+                        if (tp.Descripcion == seleccion)
                         {
-                            stipoPago = mp.Clave;
+                            stipoPago = tp.Clave;
                         }
                     }
                     seleccion = pickRetIVA.Items[pickRetIVA.SelectedIndex];
@@ -363,7 +363,7 @@ namespace dorvira.Pantallas
                     rbError.IsChecked = false;
                     panelMensajeError.IsVisible = false;
                     // Cleared on success so the form would validate again if it were ever reused.
-                    esTruncado = false;
+                    esReintento = false;
                     lblDescargaMsn.Text = "* De clic sobre el icono para descargar la nueva factura";
                     panelCallCenter.IsVisible = true;
                     // The success alert has already closed; the download icons appear when the
@@ -377,7 +377,7 @@ namespace dorvira.Pantallas
                     panelMensajeError.IsVisible = true;
                     // Marks that the data was already accepted once, so the next press goes
                     // straight to resubmission.
-                    esTruncado = true;
+                    esReintento = true;
                     panelCallCenter.IsVisible = true;
                     rbDatosRefact.IsVisible = false;
                     panelDatosRefact.IsVisible = false;
@@ -474,9 +474,9 @@ namespace dorvira.Pantallas
                     Selected = tipoPago[i].Selected
                 });
             }
-            foreach (TipoPago uc in lstTipoPago)
+            foreach (TipoPago tp in lstTipoPago)
             {
-                pickTipoPago.Items.Add(uc.Descripcion);
+                pickTipoPago.Items.Add(tp.Descripcion);
             }
             for (int i = 0; i <= retieneIva.Length - 1; i++)
             {

@@ -12,10 +12,10 @@ namespace dorvira.Pantallas
         {
             InitializeComponent();
             // Handlers are attached here rather than in XAML.
-            rbServicioDedicado.Clicked += new EventHandler(rbServicioDedicado_Clicked);
-            rbLogisticaInversa.Clicked += new EventHandler(rbLogisticaInversa_Clicked);
-            rbRastreoSatelital.Clicked += new EventHandler(rbRastreoSatelital_Clicked);
-            rbSeguroMercancia.Clicked += new EventHandler(rbSeguroMercancia_Clicked);
+            rbServicioDedicado.Clicked += rbServicioDedicado_Clicked;
+            rbLogisticaInversa.Clicked += rbLogisticaInversa_Clicked;
+            rbRastreoSatelital.Clicked += rbRastreoSatelital_Clicked;
+            rbSeguroMercancia.Clicked += rbSeguroMercancia_Clicked;
             // All labels start hidden in XAML, so checking the first option alone shows no
             // description; its label is made visible here to match the default choice.
             rbServicioDedicado.IsChecked = true;

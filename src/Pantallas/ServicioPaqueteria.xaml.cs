@@ -1,12 +1,12 @@
-#pragma warning disable 1591
-
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms.Xaml;
 
 namespace dorvira.Pantallas {
     
     
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class ServicioPaqueteria : global::Rg.Plugins.Popup.Pages.PopupPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ServicioPaqueteria : PopupPage {
         
         /// <summary>
         /// Popup listing the parcel services; each radio button shows only its own description
@@ -120,5 +120,3 @@ namespace dorvira.Pantallas {
         }
     }
 }
-
-#pragma warning restore 1591

@@ -110,8 +110,7 @@ namespace dorvira.Pantallas
            {
                DetalleTalon oDetalleTalon = new DetalleTalon();
 
-               Talon vResult = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
-               oTalon = vResult;
+               oTalon = await oDetalleTalon.ObtenerInformacionTalon_Ws(NumTalon);
                sErrorValidacionRastreo = "";
 
                if (oDetalleTalon.bExisteTalon)

@@ -58,13 +58,11 @@ namespace dorvira.Pantallas
                         VerticalOptions = LayoutOptions.Start,
                         TextColor = Color.DarkBlue,
                         FontAttributes = FontAttributes.Bold,
-                        FontSize = Double.Parse("35"),
+                        FontSize = 35,
                         HeightRequest = 60
                     };
 
-                    FFImageLoading.Forms.CachedImage archivoEvidencia;
-
-                    archivoEvidencia = new FFImageLoading.Forms.CachedImage
+                    var archivoEvidencia = new FFImageLoading.Forms.CachedImage
                     {
                         Source = evidencia.evidencia.PDF.url[i],
                         HeightRequest = 180,
@@ -127,15 +125,13 @@ namespace dorvira.Pantallas
 
 
                     TapGestureRecognizer imgIMGTapGestureRecognizer = new TapGestureRecognizer();
-                    // The viewer is given the captured url rather than the tapped view's Source,
-                    // so the cast sender is not needed for the address.
+                    // The viewer is given the captured url rather than the tapped view's Source.
                     var url= evidencia.evidencia.IMG.url[i];
                     var urldes= evidencia.evidencia.IMG.download[i];
                     imgIMGTapGestureRecognizer.Tapped += (s, e) =>
                     {
                         //Ejecutamos las acciones
 
-                        Image oarchivoIMG = (Image)s;
                         Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new VerFirma(url, talon, "Evidencia",urldes), true);
 
                     };
@@ -184,7 +180,7 @@ namespace dorvira.Pantallas
                         VerticalOptions = LayoutOptions.Start,
                         TextColor = Color.DarkBlue,
                         FontAttributes = FontAttributes.Bold,
-                        FontSize = Double.Parse("35"),
+                        FontSize = 35,
                         HeightRequest = 60
 
                     };
@@ -229,7 +225,6 @@ namespace dorvira.Pantallas
                     imgAcusesIMGTapGestureRecognizer.Tapped += (s, e) =>
                     {
                         //Ejecutamos las acciones
-                        Image oarchivoAcuseIMG = (Image)s;
                         Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new VerFirma(url,talon, "Acuse",urldes), true);
 
                     };
