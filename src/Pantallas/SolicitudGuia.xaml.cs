@@ -323,8 +323,6 @@ namespace dorvira.Pantallas
         {
             try
             {
-                MenuPreGuias itm = items.Items.Where(i => i.Identificador == Identificador).FirstOrDefault();
-
                 // Each form gets the live sub-object of oPreGuia, not a copy. Unknown identifiers
                 // do nothing.
                 switch (Identificador)

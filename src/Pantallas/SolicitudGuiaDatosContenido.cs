@@ -269,52 +269,49 @@ namespace dorvira.Pantallas
 				// Acomodogrid touch views.
 				Resp.ContinueWith(x =>
 					{
-						if ((bool)x.Result == true)
+						if (x.Result == true)
 						{
-							if ((bool)x.Result == true)
-							{
-								// Nulls become "" for text and 0 for numbers before saving, so the
-								// saved record has no null fields. A package never described is
-								// saved with paquete 0.
-								lastModel.contenidoPaq1 = (lastModel.contenidoPaq1 == null ? "" : lastModel.contenidoPaq1); 
-								lastModel.contenidoPaq2 = (lastModel.contenidoPaq2 == null ? "" : lastModel.contenidoPaq2); 
-								lastModel.contenidoPaq3 = (lastModel.contenidoPaq3 == null ? "" : lastModel.contenidoPaq3); 
-								lastModel.contenidoPaq4 = (lastModel.contenidoPaq4 == null ? "" : lastModel.contenidoPaq4); 
-								lastModel.paquete1 = (lastModel.paquete1 == null ? 0 : lastModel.paquete1); 
-								lastModel.paquete2 = (lastModel.paquete2 == null ? 0 : lastModel.paquete2); 
-								lastModel.paquete3 = (lastModel.paquete3 == null ? 0 : lastModel.paquete3); 
-								lastModel.paquete4 = (lastModel.paquete4 == null ? 0 : lastModel.paquete4); 
-								lastModel.pesoPaq1 = (lastModel.pesoPaq1 == null ? 0 : lastModel.pesoPaq1); 
-								lastModel.pesoPaq2 = (lastModel.pesoPaq2 == null ? 0 : lastModel.pesoPaq2); 
-								lastModel.pesoPaq3 = (lastModel.pesoPaq3 == null ? 0 : lastModel.pesoPaq3); 
-								lastModel.pesoPaq4 = (lastModel.pesoPaq4 == null ? 0 : lastModel.pesoPaq4); 
-								lastModel.largoPaq1 = (lastModel.largoPaq1 == null ? 0 : lastModel.largoPaq1); 
-								lastModel.largoPaq2 = (lastModel.largoPaq2 == null ? 0 : lastModel.largoPaq2); 
-								lastModel.largoPaq3 = (lastModel.largoPaq3 == null ? 0 : lastModel.largoPaq3); 
-								lastModel.largoPaq4 = (lastModel.largoPaq4 == null ? 0 : lastModel.largoPaq4); 
-								lastModel.anchoPaq1 = (lastModel.anchoPaq1 == null ? 0 : lastModel.anchoPaq1); 
-								lastModel.anchoPaq2 = (lastModel.anchoPaq2 == null ? 0 : lastModel.anchoPaq2); 
-								lastModel.anchoPaq3 = (lastModel.anchoPaq3 == null ? 0 : lastModel.anchoPaq3); 
-								lastModel.anchoPaq4 = (lastModel.anchoPaq4 == null ? 0 : lastModel.anchoPaq4); 
-								lastModel.altoPaq1 = (lastModel.altoPaq1 == null ? 0 : lastModel.altoPaq1); 
-								lastModel.altoPaq2 = (lastModel.altoPaq2 == null ? 0 : lastModel.altoPaq2); 
-								lastModel.altoPaq3 = (lastModel.altoPaq3 == null ? 0 : lastModel.altoPaq3); 
-								lastModel.altoPaq4 = (lastModel.altoPaq4 == null ? 0 : lastModel.altoPaq4); 
+							// Nulls become "" for text and 0 for numbers before saving, so the
+							// saved record has no null fields. A package never described is
+							// saved with paquete 0.
+							lastModel.contenidoPaq1 = (lastModel.contenidoPaq1 == null ? "" : lastModel.contenidoPaq1); 
+							lastModel.contenidoPaq2 = (lastModel.contenidoPaq2 == null ? "" : lastModel.contenidoPaq2); 
+							lastModel.contenidoPaq3 = (lastModel.contenidoPaq3 == null ? "" : lastModel.contenidoPaq3); 
+							lastModel.contenidoPaq4 = (lastModel.contenidoPaq4 == null ? "" : lastModel.contenidoPaq4); 
+							lastModel.paquete1 = (lastModel.paquete1 == null ? 0 : lastModel.paquete1); 
+							lastModel.paquete2 = (lastModel.paquete2 == null ? 0 : lastModel.paquete2); 
+							lastModel.paquete3 = (lastModel.paquete3 == null ? 0 : lastModel.paquete3); 
+							lastModel.paquete4 = (lastModel.paquete4 == null ? 0 : lastModel.paquete4); 
+							lastModel.pesoPaq1 = (lastModel.pesoPaq1 == null ? 0 : lastModel.pesoPaq1); 
+							lastModel.pesoPaq2 = (lastModel.pesoPaq2 == null ? 0 : lastModel.pesoPaq2); 
+							lastModel.pesoPaq3 = (lastModel.pesoPaq3 == null ? 0 : lastModel.pesoPaq3); 
+							lastModel.pesoPaq4 = (lastModel.pesoPaq4 == null ? 0 : lastModel.pesoPaq4); 
+							lastModel.largoPaq1 = (lastModel.largoPaq1 == null ? 0 : lastModel.largoPaq1); 
+							lastModel.largoPaq2 = (lastModel.largoPaq2 == null ? 0 : lastModel.largoPaq2); 
+							lastModel.largoPaq3 = (lastModel.largoPaq3 == null ? 0 : lastModel.largoPaq3); 
+							lastModel.largoPaq4 = (lastModel.largoPaq4 == null ? 0 : lastModel.largoPaq4); 
+							lastModel.anchoPaq1 = (lastModel.anchoPaq1 == null ? 0 : lastModel.anchoPaq1); 
+							lastModel.anchoPaq2 = (lastModel.anchoPaq2 == null ? 0 : lastModel.anchoPaq2); 
+							lastModel.anchoPaq3 = (lastModel.anchoPaq3 == null ? 0 : lastModel.anchoPaq3); 
+							lastModel.anchoPaq4 = (lastModel.anchoPaq4 == null ? 0 : lastModel.anchoPaq4); 
+							lastModel.altoPaq1 = (lastModel.altoPaq1 == null ? 0 : lastModel.altoPaq1); 
+							lastModel.altoPaq2 = (lastModel.altoPaq2 == null ? 0 : lastModel.altoPaq2); 
+							lastModel.altoPaq3 = (lastModel.altoPaq3 == null ? 0 : lastModel.altoPaq3); 
+							lastModel.altoPaq4 = (lastModel.altoPaq4 == null ? 0 : lastModel.altoPaq4); 
 
 
-								// The only place this page persists lastModel. Leaving through
-								// "Regresar" skips it.
-								var administradorCatalogos = new AdministradorCatalogos ();
-								administradorCatalogos.GuardarSolicitudPaquetes (lastModel);
+							// The only place this page persists lastModel. Leaving through
+							// "Regresar" skips it.
+							var administradorCatalogos = new AdministradorCatalogos ();
+							administradorCatalogos.GuardarSolicitudPaquetes (lastModel);
 
 
-								// Refreshes the table after normalization. Acomodogrid only fills
-								// rows whose piece cell is still empty, so rows already shown keep
-								// their values.
-								TotalPaq();
-								Acomodogrid();
+							// Refreshes the table after normalization. Acomodogrid only fills
+							// rows whose piece cell is still empty, so rows already shown keep
+							// their values.
+							TotalPaq();
+							Acomodogrid();
 
-							}
 						}
 
 

@@ -103,14 +103,12 @@ namespace dorvira.Pantallas
                 CuentaConDatosCompletos = false;
                 await DisplayAlert("Validación", msg, "Aceptar");
                 EntryRazonSocial.Focus();
-                CuentaConDatosCompletos = false;
                 return;
             } else if (EntryRazonSocial.Text.Trim() == "") {
                 msg = "Favor de Capturar la Razón Social.";
                 CuentaConDatosCompletos = false;
                 await DisplayAlert("Validación", msg, "Aceptar");
                 EntryRazonSocial.Focus();
-                CuentaConDatosCompletos = false;
                 return;
             } else {
                 CuentaConDatosCompletos = true;

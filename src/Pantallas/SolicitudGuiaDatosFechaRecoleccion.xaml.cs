@@ -69,7 +69,6 @@ namespace dorvira.Pantallas
             // The service value begins with "Recolecciones: "; that prefix is removed before the
             // text is shown, and a null value here throws.
             string drescription = vFecha.recolecciones.Replace("Recolecciones: ", "");
-            string[] recolecciones = drescription.Replace(" ", "").Split('-');
             // dias_reco_bd holds one character per weekday, Monday first (index 0) through Sunday
             // (index 6), and 'S' marks a day with service. A string shorter than seven characters
             // throws IndexOutOfRangeException below.

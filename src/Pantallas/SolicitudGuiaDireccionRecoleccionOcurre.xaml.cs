@@ -31,7 +31,7 @@ namespace dorvira.Pantallas
             }
             else
             {
-                lblOrigen.Text = "Dirección" + " de la recolección";
+                lblOrigen.Text = "Dirección de la recolección";
             }
 
             if (sDestino != "" && sDestino != null)
@@ -40,7 +40,7 @@ namespace dorvira.Pantallas
             }
             else
             {
-                lblDestino.Text = "Dirección" + " de la entrega a domicilio";
+                lblDestino.Text = "Dirección de la entrega a domicilio";
             }
 
 
